@@ -80,7 +80,7 @@ public class UpsightController : MonoBehaviour {
 	/// A delay of zero or less prepares the billboard at once. A positive delay waits on a
 	/// coroutine, which Unity stops if this object is destroyed or deactivated before it fires.
 	/// </summary>
-	public void PrepareBillboard(UpsightMilestone milestone, float delay) {
+	public void PrepareBillboard(UpsightMilestone milestone, float delay = 0f) {
 		if (delay <= 0) Upsight.prepareBillboard(GetScopeForMilestone(milestone));
 		else StartCoroutine(DelayedBillboard(milestone, delay));
 	}
@@ -389,7 +389,7 @@ public class UpsightController : MonoBehaviour {
 		customParams.Add("cure_count", info.RequiredCures.Count);
 		customParams.Add("is_daily_quest", isDaily);
 		
-		Upsight.recordCustomEvent(UpsightStrings.CustomPatientCured, customParams);
+		Upsight.recordCustomEvent(UpsightStrings.CustomPatientDismissed, customParams);
 	}
 	
 	public void ReportLoadTime(double loadTime) {

@@ -22,3 +22,76 @@ public enum UpsightCurrencyType
     Hard,
 	Mixed
 }
+
+public enum UpsightMilestone
+{
+	Test,
+	RewardedAdBillboard,
+	GameLoaded,
+	GameReloaded,
+	IAPShopOpen,
+	MissingPopUpClosed,
+	TimedOffer,
+	StarterPack
+}
+
+public enum UpsightFunnelStepBillboardAd
+{
+}
+
+public enum UpsightFunnelStepBoosters
+{
+}
+
+public enum UpsightFunnelStepVip
+{
+}
+
+public enum UpsightFunnelStepIAPPopUp
+{
+}
+
+public enum UpsightFunnelStepIAPMissingResources
+{
+	OpenIAPPopUp
+}
+
+public enum UpsightFunnelStepIAPMissingDiamonds
+{
+	OpenIAPPopUp
+}
+
+public enum UpsightFunnelStepIAPVGP
+{
+	VGPOpen
+}
+
+public enum UpsightEconomySource
+{
+	UpsightBillboardReward
+}
+
+public enum UpsightMedicineSource
+{
+}
+
+public enum UpsightSocialAction
+{
+	VisitFromPharmacy,
+	VisitFromFriends,
+	VisitFromFollowers,
+	VisitFromFollowing,
+	VisitFromDummies,
+	VisitFromHelpPlantation,
+	VisitFromHelpEpidemy,
+	HelpRequestPlantation,
+	HelpRequestEpidemy,
+	HelpGivenPlantation,
+	HelpGivenEpidemy,
+	FacebookConnect,
+	FacebookDisconnect,
+	GameCenterConnect,
+	GameCenterDisconnect,
+	GooglePlayConnect,
+	GooglePlayDisconnect
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's start: creates the game state of a new hospital, then starts what runs once a
+/// game is loaded.
+/// </summary>
+public class GameLoader : MonoBehaviour
+{
+	void Start()
+	{
+		GameState.CreateNew();
+		UpsightController.instance.CheckContentAvailability();
+		UpsightController.instance.timedOffer.CheckForOffer();
+	}
+}

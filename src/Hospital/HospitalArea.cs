@@ -1,0 +1,6 @@
+namespace Hospital
+{
+	public enum HospitalArea
+	{
+	}
+}

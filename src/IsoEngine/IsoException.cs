@@ -1,0 +1,9 @@
+namespace IsoEngine
+{
+	public class IsoException : System.Exception
+	{
+		public IsoException(string message) : base(message)
+		{
+		}
+	}
+}

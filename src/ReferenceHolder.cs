@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene-wide references to the game's controllers.
+/// </summary>
+public class ReferenceHolder : MonoBehaviour
+{
+	private static ReferenceHolder instance;
+
+	public DailyQuestController dailyQuestController;
+	public GiftSystem giftSystem;
+
+	public static ReferenceHolder Get()
+	{
+		return instance;
+	}
+
+	void Awake()
+	{
+		instance = this;
+	}
+}

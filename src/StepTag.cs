@@ -1,0 +1,6 @@
+/// <summary>
+/// Tags of tutorial steps.
+/// </summary>
+public enum StepTag
+{
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Scene-wide references to the main UI.
+/// </summary>
+public class UIController : MonoBehaviour
+{
+	public static UIController get;
+
+	public GameObject starterPackButton;
+	public GameObject timedOfferButton;
+	public Text timedOfferTimerText;
+
+	void Awake()
+	{
+		get = this;
+	}
+
+	/// <summary>
+	/// The two largest units: "1d 2h", "2h 5m", "5m 3s" or "3s".
+	/// </summary>
+	public static string GetFormattedShortTime(int seconds)
+	{
+		System.TimeSpan time = System.TimeSpan.FromSeconds(seconds);
+		if (time.Days > 0)
+			return time.Days + "d " + time.Hours + "h";
+		if (time.Hours > 0)
+			return time.Hours + "h " + time.Minutes + "m";
+		if (time.Minutes > 0)
+			return time.Minutes + "m " + time.Seconds + "s";
+		return time.Seconds + "s";
+	}
+}

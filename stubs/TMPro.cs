@@ -1,0 +1,8 @@
+// Stand-in for TextMesh Pro (TMPro): a text component that holds its text.
+namespace TMPro
+{
+	public class TextMeshProUGUI : UnityEngine.UI.Graphic
+	{
+		public string text = string.Empty;
+	}
+}

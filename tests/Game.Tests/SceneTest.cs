@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Facebook.Unity;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty engine and service, builds the example's scene and runs its
+/// first frame, so the game's start has run.
+/// </summary>
+public abstract class SceneTest
+{
+	protected SceneTest()
+	{
+		Host.Reset();
+		Upsight.Reset();
+		FB.Profile = null;
+		UpsightController.currentIAPFunnel = CurrentIAPFunnel.VGP;
+		IAPController.diamondsJustPurchased = false;
+		Scene.Build();
+		Host.RunFrame();
+	}
+
+	protected static UpsightController Controller { get { return UpsightController.instance; } }
+
+	protected static void Run(float seconds)
+	{
+		for (int i = 0; i < Math.Round(seconds * 30); i++) Host.RunFrame();
+	}
+
+	protected static List<Dictionary<string, object>> Events(string name)
+	{
+		return Upsight.RecordedEvents.Where(e => e.Key == name).Select(e => e.Value).ToList();
+	}
+
+	protected static List<string> EventNames()
+	{
+		return Upsight.RecordedEvents.Select(e => e.Key).ToList();
+	}
+
+	protected static T Find<T>(string name)
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+}
