@@ -18,8 +18,12 @@ public static class Program
 		for (int frame = 0; frame < 3 * 60 * 30; frame++)
 		{
 			Host.RunFrame();
-			if (frame % (30 * 30) == 0)
+			if (frame % (15 * 30) == 0)
+			{
 				Debug.Log("t=" + (int)Time.time + "s timed offer button: " + UIController.get.timedOfferButton.activeSelf + ", timer: " + UIController.get.timedOfferTimerText.text);
+				Hospital.Hint hint = Hospital.HintsController.Get().currentHint;
+				Debug.Log("t=" + (int)Time.time + "s hint button: " + (hint == null ? "hidden" : hint.hintType + " " + hint.hintName));
+			}
 		}
 
 		System.Console.WriteLine();

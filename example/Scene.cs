@@ -1,4 +1,7 @@
 using Hospital;
+using IsoEngine;
+using SimpleUI;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,14 +52,65 @@ public static class Scene
 		referenceHolder.giftSystem.particleSprites = new[] { new Sprite { name = "coin" }, new Sprite { name = "diamond" } };
 		referenceHolder.dailyQuestController = references.AddComponent<DailyQuestController>();
 
+		referenceHolder.engine = Child(root, "Engine").AddComponent<EngineController>();
+		referenceHolder.engine.MainCamera = Child(referenceHolder.engine.gameObject, "MainCamera").AddComponent<CameraController>();
+		Child(root, "Resources").AddComponent<ResourcesHolder>();
+		Child(root, "Sounds").AddComponent<SoundsController>();
+
 		GameObject map = Child(root, "Map");
-		map.AddComponent<HospitalAreasMapController>();
+		HospitalAreasMapController mapController = map.AddComponent<HospitalAreasMapController>();
 		map.AddComponent<VisitingController>();
+		map.AddComponent<MedicineBadgeHintsController>();
+		Place<DoctorRoom>(mapController, "BlueDoc", new Vector3(4, 0, 2));
+		Place<MedicineProductionMachine>(mapController, "ElixirLab", new Vector3(10, 0, 6));
+		Place<ProbeTable>(mapController, "ProbTab", new Vector3(-3, 0, 8));
+
+		GameObject tutorial = Child(ui, "TutorialUI");
+		TutorialUIController tutorialUI = tutorial.AddComponent<TutorialUIController>();
+		tutorialUI.currentStep = new TutorialStep { tag = StepTag.FreePlay };
+		tutorialUI.tutorialScreen = Child(tutorial, "TutorialScreen");
+		tutorialUI.indicator = Child(tutorial, "Indicator", typeof(Image));
+		tutorialUI.hintUI = Child(tutorial, "HintUI");
+		tutorialUI.hintUIText = Child(tutorialUI.hintUI, "HintName", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		foreach (GameObject closed in new[] { tutorialUI.tutorialScreen, tutorialUI.indicator, tutorialUI.hintUI }) closed.SetActive(false);
+
+		GameObject drawer = Child(ui, "Drawer", typeof(ScrollRect));
+		uiController.drawer = drawer.AddComponent<UIDrawerController>();
+		uiController.drawer.scrollRect = drawer.GetComponent<ScrollRect>();
+		foreach (ShopRoomInfo room in mapController.drawerDatabase.objects)
+		{
+			DrawerItem item = Child(drawer, "Item " + room.Tag, typeof(RectTransform), typeof(Image)).AddComponent<DrawerItem>();
+			item.image = item.GetComponent<Image>();
+			item.info.infos = room;
+			uiController.drawer.AllDrawerItems.Add(new UIDrawerController.DrawerRotationItem { drawerItem = item });
+		}
+		drawer.SetActive(false);
+		uiController.hovers = new[] { Child(ui, "BuildingHover") };
+		uiController.hovers[0].SetActive(false);
+
+		HintsController hints = Child(ui, "Hints").AddComponent<HintsController>();
+		hints.hintButton = Child(ui, "HintButton", typeof(Button), typeof(Animator));
+		hints.hintIconImage = Child(hints.hintButton, "Icon", typeof(Image)).GetComponent<Image>();
+		hints.hintCureIcon = Child(hints.hintButton, "CureIcon", typeof(Image));
+		Child(hints.hintButton, "Label", typeof(TextMeshProUGUI));
+		hints.hintTutorialArrow = Child(ui, "HintArrow", typeof(Image)).AddComponent<HintTutorialArrow>();
+		hints.buttonIcons = new System.Collections.Generic.List<Sprite>();
+		foreach (string icon in new[] { "doctor", "coin", "patient", "medicine", "building" })
+			hints.buttonIcons.Add(new Sprite { name = icon });
 
 		Child(root, "GameLoader").AddComponent<GameLoader>();
 
 		root.SetActive(true);
 		return root;
+	}
+
+	private static T Place<T>(HospitalAreasMapController map, string tag, Vector3 position) where T : RotatableObject
+	{
+		T placed = Child(map.gameObject, tag).AddComponent<T>();
+		placed.Tag = tag;
+		placed.transform.position = position;
+		map.placedObjects.Add(placed);
+		return placed;
 	}
 
 	private static GameObject Child(GameObject parent, string name, params System.Type[] components)

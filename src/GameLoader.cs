@@ -11,5 +11,6 @@ public class GameLoader : MonoBehaviour
 		GameState.CreateNew();
 		UpsightController.instance.CheckContentAvailability();
 		UpsightController.instance.timedOffer.CheckForOffer();
+		Hospital.HintsController.Get().StartUpdateHints();
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UniRx;
 
 /// <summary>
@@ -17,6 +19,10 @@ public class GameState
 	public int DiamondAmount { get; private set; }
 	public readonly ReactiveProperty<int> ShownCoins = new ReactiveProperty<int>();
 	public readonly ReactiveProperty<int> ShownDiamonds = new ReactiveProperty<int>();
+
+	public readonly Dictionary<MedicineRef, int> medicineStorage = new Dictionary<MedicineRef, int>();
+	public int tankStorageCapacity = 50;
+	public int elixirStorageCapacity = 50;
 
 	public int IAPPurchasesCount;
 	public bool StarterPackUsed;
@@ -70,5 +76,29 @@ public class GameState
 			ShownDiamonds.Value += amount;
 			break;
 		}
+	}
+
+	/// <summary>
+	/// How many of the cure storage holds.
+	/// </summary>
+	public int GetCureCount(MedicineRef medicine)
+	{
+		int count;
+		return medicine != null && medicineStorage.TryGetValue(medicine, out count) ? count : 0;
+	}
+
+	public bool CanAddAmountForTankStorage(int amount)
+	{
+		return StoredAmount(true) + amount <= tankStorageCapacity;
+	}
+
+	public bool CanAddAmountForElixirStorage(int amount)
+	{
+		return StoredAmount(false) + amount <= elixirStorageCapacity;
+	}
+
+	private int StoredAmount(bool tank)
+	{
+		return medicineStorage.Where(m => m.Key.IsMedicineForTankElixir() == tank).Sum(m => m.Value);
 	}
 }

@@ -13,6 +13,11 @@ public class MedicineRef
 		this.id = id;
 	}
 
+	public bool IsMedicineForTankElixir()
+	{
+		return type == MedicineType.BaseElixir;
+	}
+
 	public static bool operator ==(MedicineRef a, MedicineRef b)
 	{
 		if (System.Object.ReferenceEquals(a, b))

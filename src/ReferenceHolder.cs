@@ -9,6 +9,7 @@ public class ReferenceHolder : MonoBehaviour
 
 	public DailyQuestController dailyQuestController;
 	public GiftSystem giftSystem;
+	public IsoEngine.EngineController engine;
 
 	public static ReferenceHolder Get()
 	{

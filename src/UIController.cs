@@ -11,10 +11,17 @@ public class UIController : MonoBehaviour
 	public GameObject starterPackButton;
 	public GameObject timedOfferButton;
 	public Text timedOfferTimerText;
+	public UIDrawerController drawer;
+	public GameObject[] hovers = new GameObject[0];
 
 	void Awake()
 	{
 		get = this;
+	}
+
+	public bool isAnyHoverActive()
+	{
+		return System.Array.Exists(hovers, h => h.activeSelf);
 	}
 
 	/// <summary>

@@ -79,7 +79,7 @@ namespace Hospital{
 	        // otherwise null, never the base result.
 	        if (activeObjectTag == "ProbTab")
 	        {
-	            System.Collections.Generic.List<ProbeTable> tables = HintsController.Get().GetAllProbeTables();
+	            System.Collections.Generic.List<ProbeTable> tables = HospitalAreasMapController.Map.allProbeTableOnMap;
 	            if (tables != null && tables.Count > 0)
 	            {
 	                for (int i = 0; i < tables.Count; i++)

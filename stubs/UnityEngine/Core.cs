@@ -51,6 +51,12 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+
+		public static int Max(int a, int b) { return Math.Max(a, b); }
+
+		public static int Min(int a, int b) { return Math.Min(a, b); }
+
+		public static float Max(float a, float b) { return Math.Max(a, b); }
 	}
 
 	public struct Color
@@ -92,6 +98,14 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+		{
+			t = Math.Max(0f, Math.Min(1f, t));
+			return a + (b - a) * t;
+		}
 
 		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}

@@ -20,6 +20,7 @@ public abstract class SceneTest
 		FB.Profile = null;
 		UpsightController.currentIAPFunnel = CurrentIAPFunnel.VGP;
 		IAPController.diamondsJustPurchased = false;
+		CampaignConfig.hintSystemEnabled = true;
 		Scene.Build();
 		Host.RunFrame();
 	}

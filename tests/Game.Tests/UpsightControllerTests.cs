@@ -68,7 +68,7 @@ public class UpsightControllerTests : SceneTest
 	public void FunnelsNumberTheirStepsFromOne()
 	{
 		Controller.ReportFunnelLevelUp(4);
-		Controller.ReportFunnelTutorialStepComplete(2, (StepTag)0);
+		Controller.ReportFunnelTutorialStepComplete(2, StepTag.FreePlay);
 		Controller.ReportFunnelBillboardAd((UpsightFunnelStepBillboardAd)0);
 		Controller.ReportFunnelBooster((UpsightFunnelStepBoosters)1);
 		Controller.ReportFunnelVip((UpsightFunnelStepVip)2);
@@ -78,7 +78,7 @@ public class UpsightControllerTests : SceneTest
 		Controller.ReportFunnelIAPVGP(UpsightFunnelStepIAPVGP.VGPOpen);
 
 		Assert.Equal(new[] {
-			"funnel.level.4.4", "funnel.tutorial.2.0", "funnel.billboard_ad.1.0", "funnel.boosters.2.1", "funnel.vip.3.2",
+			"funnel.level.4.4", "funnel.tutorial.2.FreePlay", "funnel.billboard_ad.1.0", "funnel.boosters.2.1", "funnel.vip.3.2",
 			"funnel.iap_popup.1.0", "funnel.iap_missing_resources.1.OpenIAPPopUp", "funnel.iap_missing_diamonds.1.OpenIAPPopUp",
 			"funnel.iap_vgp.1.VGPOpen" }, EventNames());
 	}

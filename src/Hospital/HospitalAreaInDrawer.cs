@@ -1,0 +1,8 @@
+namespace Hospital
+{
+	public enum HospitalAreaInDrawer
+	{
+		Clinic,
+		Laboratory
+	}
+}
