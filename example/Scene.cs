@@ -88,6 +88,13 @@ public static class Scene
 		uiController.hovers = new[] { Child(ui, "BuildingHover") };
 		uiController.hovers[0].SetActive(false);
 
+		BuildPopups(ui, uiController);
+		Child(root, "IAP").AddComponent<IAPController>().addCurrencyPopUp = BuildShop(uiController.PharmacyPopUp.transform.parent.gameObject);
+		GameObject ads = Child(root, "Ads");
+		ads.AddComponent<AdsController>();
+		ads.AddComponent<UnityAdsController>();
+		Child(root, "BundleManager").AddComponent<BundleManager>();
+
 		HintsController hints = Child(ui, "Hints").AddComponent<HintsController>();
 		hints.hintButton = Child(ui, "HintButton", typeof(Button), typeof(Animator));
 		hints.hintIconImage = Child(hints.hintButton, "Icon", typeof(Image)).GetComponent<Image>();
@@ -102,6 +109,116 @@ public static class Scene
 
 		root.SetActive(true);
 		return root;
+	}
+
+	private static void BuildPopups(GameObject ui, UIController uiController)
+	{
+		uiController.mainUI = Child(ui, "MainUI");
+		GameObject popups = Child(ui, "Popups");
+		Fade fade = popups.AddComponent<Fade>();
+		fade.fadeImage = Child(popups, "Fade", typeof(Image));
+		fade.fadeImage.SetActive(false);
+		uiController.PatientCard = Popup<UIElement>(popups, UIElement.UIElementType.PatientCard);
+		uiController.PharmacyPopUp = Popup<UIElement>(popups, UIElement.UIElementType.Pharmacy);
+		uiController.GlobalOffersPopUp = Popup<UIElement>(popups, UIElement.UIElementType.GlobalOffers);
+		uiController.bubbleBoyMinigameUI = Popup<UIElement>(popups, UIElement.UIElementType.BubbleBoyMinigame);
+		uiController.bubbleBoyEntryOverlayUI = Popup<UIElement>(popups, UIElement.UIElementType.BubbleBoyEntryOverlay);
+		uiController.EpidemyOffPopUp = Popup<UIElement>(popups, UIElement.UIElementType.EpidemyOff);
+		uiController.hospitalSignPopup = Popup<UIElement>(popups, UIElement.UIElementType.HospitalSign);
+		uiController.casesPopUpController = Popup<UIElement>(popups, UIElement.UIElementType.Cases);
+		uiController.BuyResourcesPopUp = Popup<UIElement>(popups, UIElement.UIElementType.BuyResources);
+		uiController.ReplaceDailyTaskPopup = Popup<UIElement>(popups, UIElement.UIElementType.ReplaceDailyTask);
+		uiController.DailyQuestPopUpUI = Popup<UIElement>(popups, UIElement.UIElementType.DailyQuest);
+		uiController.vIPPopUp = Popup<UIElement>(popups, UIElement.UIElementType.VIP);
+		uiController.InfoPopUp = Popup<UIElement>(popups, UIElement.UIElementType.Info);
+		uiController.breastCancerPopup = Popup<UIElement>(popups, UIElement.UIElementType.BreastCancer);
+		uiController.BillboardAdPopUp = Popup<BillboardAdPopUp>(popups, UIElement.UIElementType.BillboardAd);
+		uiController.BillboardAdPopUp.beforeAdContent = Child(uiController.BillboardAdPopUp.gameObject, "BeforeAdContent");
+		uiController.BillboardAdPopUp.noVideoContent = Child(uiController.BillboardAdPopUp.gameObject, "NoVideoContent");
+	}
+
+	/// <summary>
+	/// The shop with its tabs, its coin, diamond and bundle panels and the cards on them.
+	/// </summary>
+	private static AddCurrencyPopUp BuildShop(GameObject popups)
+	{
+		AddCurrencyPopUp shop = Popup<AddCurrencyPopUp>(popups, UIElement.UIElementType.AddCurrency);
+		GameObject shopObject = shop.gameObject;
+		SetField(shop, "backgroundTransform", Rect(shopObject, "Background"));
+		shop.popUpRect = Rect(shopObject, "PopUp");
+		GameObject popUp = shop.popUpRect.gameObject;
+		shop.titleRect = Rect(popUp, "Title");
+		shop.CoinsTab = Rect(popUp, "CoinsTab", typeof(Image));
+		shop.DiamondsTab = Rect(popUp, "DiamondsTab", typeof(Image));
+		shop.BundlesTab = Rect(popUp, "BundlesTab", typeof(Image));
+		shop.CoinsTabImage = shop.CoinsTab.GetComponent<Image>();
+		shop.DiamondsTabImage = shop.DiamondsTab.GetComponent<Image>();
+		shop.BundlesTabImage = shop.BundlesTab.GetComponent<Image>();
+		shop.ActiveTab = new Sprite { name = "ActiveTab" };
+		shop.DisabledTab = new Sprite { name = "DisabledTab" };
+		shop.Coins = Child(popUp, "Coins", typeof(ScrollRect));
+		shop.Diamonds = Child(popUp, "Diamonds", typeof(ScrollRect));
+		shop.Bundles = Child(popUp, "Bundles", typeof(ScrollRect));
+		shop.scrollRects = new[] { shop.Coins.GetComponent<ScrollRect>(), shop.Diamonds.GetComponent<ScrollRect>(), shop.Bundles.GetComponent<ScrollRect>() };
+		shop.grids = new[] { Child(shop.Coins, "Grid", typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>(), Child(shop.Diamonds, "Grid", typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>() };
+		shop.coinAmountTexts = new TextMeshProUGUI[6];
+		shop.coinPriceTexts = new TextMeshProUGUI[6];
+		shop.diamondAmountsTexts = new TextMeshProUGUI[6];
+		shop.diamondPriceTexts = new TextMeshProUGUI[6];
+		shop.cardAnims = new Animator[12];
+		for (int i = 0; i < 12; i++)
+		{
+			bool coin = i < 6;
+			GameObject card = Child((coin ? shop.grids[0] : shop.grids[1]).gameObject, (coin ? "CoinCard" : "DiamondCard") + (i % 6), typeof(Button), typeof(Animator));
+			shop.cardAnims[i] = card.GetComponent<Animator>();
+			(coin ? shop.coinAmountTexts : shop.diamondAmountsTexts)[i % 6] = Child(card, "Amount", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+			(coin ? shop.coinPriceTexts : shop.diamondPriceTexts)[i % 6] = Child(card, "Price", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		}
+		shop.buttonAnimPhone = new RuntimeAnimatorController { name = "ButtonPhone" };
+		shop.buttonAnimTablet = new RuntimeAnimatorController { name = "ButtonTablet" };
+		shop.exitRect = Rect(popUp, "Exit", typeof(Button));
+		shop.glowAndStripes = Child(popUp, "GlowAndStripes", typeof(Image));
+
+		GameObject bundleContent = Child(shop.Bundles, "BundleContent", typeof(VerticalLayoutGroup));
+		GameObject row1 = Child(bundleContent, "Row1", typeof(HorizontalLayoutGroup));
+		GameObject row2 = Child(bundleContent, "Row2", typeof(HorizontalLayoutGroup));
+		SetField(shop, "bundleContent", bundleContent);
+		SetField(shop, "bundleContentRow1", row1.GetComponent<HorizontalLayoutGroup>());
+		SetField(shop, "bundleContentRow2", row2.GetComponent<HorizontalLayoutGroup>());
+		shop.videoForCoins = Child(row1, "VideoForCoins", typeof(Button));
+		shop.videoForCoinsReward = Child(shop.videoForCoins, "Reward", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		shop.breastCancer = Child(row1, "BreastCancerFoundation", typeof(Button));
+		shop.superBundleCards = new SuperBundleUICard[3];
+		for (int i = 0; i < 3; i++)
+		{
+			shop.superBundleCards[i] = Child(row2, "SuperBundleCard" + i, typeof(Button)).AddComponent<SuperBundleUICard>();
+			shop.superBundleCards[i].titleText = Child(shop.superBundleCards[i].gameObject, "Title", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+			shop.superBundleCards[i].contentText = Child(shop.superBundleCards[i].gameObject, "Content", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		}
+		shop.tapjoyButtonManager = Child(shopObject, "Tapjoy").AddComponent<TapjoyButtonManager>();
+		return shop;
+	}
+
+	private static T Popup<T>(GameObject popups, UIElement.UIElementType type) where T : UIElement
+	{
+		T popup = Child(popups, type + "PopUp", typeof(RectTransform)).AddComponent<T>();
+		popup.uiElementType = type;
+		popup.gameObject.SetActive(false);
+		return popup;
+	}
+
+	private static RectTransform Rect(GameObject parent, string name, params System.Type[] components)
+	{
+		var all = new System.Collections.Generic.List<System.Type>(components) { typeof(RectTransform) };
+		return (RectTransform)Child(parent, name, all.ToArray()).transform;
+	}
+
+	/// <summary>
+	/// Sets a private serialized field, as the engine does when it loads a scene.
+	/// </summary>
+	private static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	private static T Place<T>(HospitalAreasMapController map, string tag, Vector3 position) where T : RotatableObject

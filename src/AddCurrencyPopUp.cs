@@ -76,11 +76,11 @@ public class AddCurrencyPopUp : UIElement
 	{
 		// This runs every time the object becomes active, so each visible opening counts as one
 		// shop visit.
-		AnalyticsController.IapPopUpCounter++;
-		AnalyticsController.instance.ReportFunnel (AnalyticsFunnel.IAPVGP.ToString (), 0, FunnelStepIAPVGP.VGPOpen.ToString ());
-		AnalyticsController.currentIAPFunnel = CurrentIAPFunnel.VGP;
+		UpsightController.IapPopUpCounter++;
+		UpsightController.instance.ReportFunnelIAPVGP (UpsightFunnelStepIAPVGP.VGPOpen);
+		UpsightController.currentIAPFunnel = CurrentIAPFunnel.VGP;
 
-		AnalyticsController.instance.ReportDecisionPoint (DecisionPoint.iap_shop_open, 0.5f);
+		UpsightController.instance.PrepareBillboard (UpsightMilestone.IAPShopOpen, 0.5f);
 
 
 
@@ -272,13 +272,13 @@ public class AddCurrencyPopUp : UIElement
 		// switched.
 		SetTab(value);
 
-		if(AnalyticsController.currentIAPFunnel == CurrentIAPFunnel.MissingResources){
+		if(UpsightController.currentIAPFunnel == CurrentIAPFunnel.MissingResources){
 			
-			AnalyticsController.instance.ReportFunnel(AnalyticsFunnel.IAPMissingResources.ToString(), 1, FunnelStepIAPMissingResources.OpenIAPPopUp.ToString());
+			UpsightController.instance.ReportFunnelIAPMissingResources(UpsightFunnelStepIAPMissingResources.OpenIAPPopUp);
 			
-		}else if(AnalyticsController.currentIAPFunnel == CurrentIAPFunnel.MissingDiamonds){
+		}else if(UpsightController.currentIAPFunnel == CurrentIAPFunnel.MissingDiamonds){
 			
-			AnalyticsController.instance.ReportFunnel(AnalyticsFunnel.IAPMissingDiamonds.ToString(), 0, FunnelStepIAPMissingDiamonds.OpenIAPPopUp.ToString());
+			UpsightController.instance.ReportFunnelIAPMissingDiamonds(UpsightFunnelStepIAPMissingDiamonds.OpenIAPPopUp);
 		}
 	}
 
@@ -314,7 +314,7 @@ public class AddCurrencyPopUp : UIElement
         // Test builds grant the package amount directly and skip the store. The index must be 0–5.
         if (isTestBuild)
         {
-            GameState.Get().AddCoins(coinPackageAmounts[index], EconomySource.TestModeIAP, true);
+            GameState.Get().AddCoins(coinPackageAmounts[index], UpsightEconomySource.TestModeIAP, true);
             GameState.Get().IAPBoughtLately = true;
         }
         else
@@ -327,7 +327,7 @@ public class AddCurrencyPopUp : UIElement
 	{
         if (isTestBuild)
         {
-            GameState.Get().AddDiamonds(diamondPackageAmounts[index], EconomySource.TestModeIAP, true, false);
+            GameState.Get().AddDiamonds(diamondPackageAmounts[index], UpsightEconomySource.TestModeIAP, true, false);
             GameState.Get().IAPBoughtLately = true;
         }
         else

@@ -25,6 +25,7 @@ public class GameState
 	public int elixirStorageCapacity = 50;
 
 	public int IAPPurchasesCount;
+	public bool IAPBoughtLately;
 	public bool StarterPackUsed;
 	public long timedOfferEndDate;
 	public long timedOfferPurchaseDate;
@@ -63,6 +64,22 @@ public class GameState
 		if (updateCounter)
 			UpdateCounter(type, amount);
 		UpsightController.instance.ReportCurrencyUsage(type, source, System.Math.Abs(amount), amount < 0 ? UpsightCurrencyAction.Spend : UpsightCurrencyAction.Earn);
+	}
+
+	public void AddCoins(int amount, UpsightEconomySource source, bool updateCounter)
+	{
+		AddResource(ResourceType.Coin, amount, source, updateCounter);
+	}
+
+	/// <summary>
+	/// Diamonds bought in the store (isIAP) mark the next diamond spend as the first after a
+	/// purchase.
+	/// </summary>
+	public void AddDiamonds(int amount, UpsightEconomySource source, bool updateCounter, bool isIAP)
+	{
+		AddResource(ResourceType.Diamonds, amount, source, updateCounter);
+		if (isIAP)
+			IAPController.diamondsJustPurchased = true;
 	}
 
 	public void UpdateCounter(ResourceType type, int amount)

@@ -12,6 +12,11 @@ public class SoundsController : MonoBehaviour
 		Instance = this;
 	}
 
+	public void PlayButtonClick()
+	{
+		Debug.Log("Sound: ButtonClick");
+	}
+
 	public void PlayEmmaHint()
 	{
 		Debug.Log("Sound: EmmaHint");

@@ -1,3 +1,4 @@
+using SimpleUI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +14,23 @@ public class UIController : MonoBehaviour
 	public Text timedOfferTimerText;
 	public UIDrawerController drawer;
 	public GameObject[] hovers = new GameObject[0];
+	public GameObject mainUI;
+
+	public UIElement PatientCard;
+	public UIElement PharmacyPopUp;
+	public UIElement GlobalOffersPopUp;
+	public UIElement bubbleBoyMinigameUI;
+	public UIElement bubbleBoyEntryOverlayUI;
+	public UIElement EpidemyOffPopUp;
+	public UIElement hospitalSignPopup;
+	public UIElement casesPopUpController;
+	public UIElement BuyResourcesPopUp;
+	public UIElement ReplaceDailyTaskPopup;
+	public UIElement DailyQuestPopUpUI;
+	public UIElement vIPPopUp;
+	public UIElement InfoPopUp;
+	public UIElement breastCancerPopup;
+	public BillboardAdPopUp BillboardAdPopUp;
 
 	void Awake()
 	{
@@ -22,6 +40,12 @@ public class UIController : MonoBehaviour
 	public bool isAnyHoverActive()
 	{
 		return System.Array.Exists(hovers, h => h.activeSelf);
+	}
+
+	public void CloseHovers()
+	{
+		foreach (GameObject hover in hovers)
+			hover.SetActive(false);
 	}
 
 	/// <summary>

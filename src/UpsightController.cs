@@ -13,6 +13,7 @@ public class UpsightController : MonoBehaviour {
 	
 	public static UpsightController instance;
 	public static CurrentIAPFunnel currentIAPFunnel;
+	public static int IapPopUpCounter;
 	
 	public static bool GameLoadedShown = false;
 

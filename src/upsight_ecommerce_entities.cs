@@ -68,7 +68,9 @@ public enum UpsightFunnelStepIAPVGP
 
 public enum UpsightEconomySource
 {
-	UpsightBillboardReward
+	UpsightBillboardReward,
+	IAP,
+	TestModeIAP
 }
 
 public enum UpsightMedicineSource

@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+
+namespace SimpleUI
+{
+	/// <summary>
+	/// A pop-up: opening shows its GameObject, exiting hides it; both are announced with its type.
+	/// </summary>
+	public class UIElement : MonoBehaviour
+	{
+		public enum UIElementType
+		{
+			None,
+			AddCurrency,
+			PatientCard,
+			Pharmacy,
+			GlobalOffers,
+			BubbleBoyMinigame,
+			BubbleBoyEntryOverlay,
+			EpidemyOff,
+			HospitalSign,
+			Cases,
+			BuyResources,
+			ReplaceDailyTask,
+			DailyQuest,
+			VIP,
+			Info,
+			BillboardAd,
+			BreastCancer,
+			OtherOffers,
+			StorageFull
+		}
+
+		public static event Action<UIElementType> onUIElementOpen;
+		public static event Action<UIElementType> onUIElementExit;
+
+		public UIElementType uiElementType;
+		private bool isOpen;
+
+		/// <summary>
+		/// Hides the main UI; with isFadeIn the fade comes up beneath this pop-up, and unless
+		/// hovers are preserved, open hovers close.
+		/// </summary>
+		public virtual void Open(bool isFadeIn = true, bool preservesHovers = false)
+		{
+			isOpen = true;
+			SetVisible(true);
+			UIController.get.mainUI.SetActive(false);
+			if (!preservesHovers)
+				UIController.get.CloseHovers();
+			if (isFadeIn)
+				Fade.FadeIn();
+			if (onUIElementOpen != null)
+				onUIElementOpen(uiElementType);
+		}
+
+		/// <summary>
+		/// With isFadeOut the fade goes, and with hidePopupWithShowMainUI the main UI comes back.
+		/// </summary>
+		public virtual void Exit(bool isFadeOut = true, bool preservesHovers = true, bool hidePopupWithShowMainUI = true)
+		{
+			isOpen = false;
+			SetVisible(false);
+			if (!preservesHovers)
+				UIController.get.CloseHovers();
+			if (isFadeOut)
+				Fade.FadeOut();
+			if (hidePopupWithShowMainUI)
+				UIController.get.mainUI.SetActive(true);
+			if (onUIElementExit != null)
+				onUIElementExit(uiElementType);
+		}
+
+		public void SetVisible(bool visible)
+		{
+			gameObject.SetActive(visible);
+		}
+
+		/// <summary>
+		/// An open pop-up that was made invisible, for another to show over it.
+		/// </summary>
+		public bool IsHidden()
+		{
+			return isOpen && !gameObject.activeSelf;
+		}
+
+		public void UnHide()
+		{
+			SetVisible(true);
+		}
+	}
+}
