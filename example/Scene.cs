@@ -54,7 +54,12 @@ public static class Scene
 
 		referenceHolder.engine = Child(root, "Engine").AddComponent<EngineController>();
 		referenceHolder.engine.MainCamera = Child(referenceHolder.engine.gameObject, "MainCamera").AddComponent<CameraController>();
-		Child(root, "Resources").AddComponent<ResourcesHolder>();
+		ResourcesHolder resources = Child(root, "Resources").AddComponent<ResourcesHolder>();
+		resources.cureSprites = HospitalData.Medicines.ConvertAll(m => new Sprite { name = m.Name }).ToArray();
+		referenceHolder.Pharmacy = Child(root, "Pharmacy").AddComponent<Pharmacy>();
+		MessageController messages = Child(ui, "Messages").AddComponent<MessageController>();
+		messages.messageText = Child(messages.gameObject, "Message", typeof(Text)).GetComponent<Text>();
+		messages.messageText.gameObject.SetActive(false);
 		Child(root, "Sounds").AddComponent<SoundsController>();
 
 		GameObject map = Child(root, "Map");
@@ -94,6 +99,7 @@ public static class Scene
 		ads.AddComponent<AdsController>();
 		ads.AddComponent<UnityAdsController>();
 		Child(root, "BundleManager").AddComponent<BundleManager>();
+		BuildOtherOffers(uiController.PharmacyPopUp.transform.parent.gameObject, Child(root, "Prefabs"));
 
 		HintsController hints = Child(ui, "Hints").AddComponent<HintsController>();
 		hints.hintButton = Child(ui, "HintButton", typeof(Button), typeof(Animator));
@@ -135,6 +141,42 @@ public static class Scene
 		uiController.BillboardAdPopUp = Popup<BillboardAdPopUp>(popups, UIElement.UIElementType.BillboardAd);
 		uiController.BillboardAdPopUp.beforeAdContent = Child(uiController.BillboardAdPopUp.gameObject, "BeforeAdContent");
 		uiController.BillboardAdPopUp.noVideoContent = Child(uiController.BillboardAdPopUp.gameObject, "NoVideoContent");
+		uiController.StorageFullPopUp = Popup<UIElement>(popups, UIElement.UIElementType.StorageFull);
+	}
+
+	/// <summary>
+	/// Other players' pharmacy offers: the pop-up, the offer card it copies (kept under an inactive
+	/// root, as a prefab is) and what the backend holds.
+	/// </summary>
+	private static void BuildOtherOffers(GameObject popups, GameObject prefabs)
+	{
+		OtherOffersPopUp offers = Popup<OtherOffersPopUp>(popups, UIElement.UIElementType.OtherOffers);
+		offers.OffersPerPage = 12;
+		offers.ScrollPanel = Child(offers.gameObject, "Scroll", typeof(ScrollRect)).GetComponent<ScrollRect>();
+		offers.content = Child(offers.ScrollPanel.gameObject, "Content", typeof(RectTransform)).transform;
+		SetField(offers, "PageRefreshButton", Child(offers.gameObject, "Refresh", typeof(Button)));
+		SetField(offers, "PageRefreshSpeedUpButton", Child(offers.gameObject, "SpeedUp", typeof(Button)));
+		SetField(offers, "counter", Child(offers.gameObject, "Counter", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
+
+		prefabs.SetActive(false);
+		GameObject card = Child(prefabs, "OtherPlayerOffer", typeof(RectTransform), typeof(Button), typeof(Image));
+		Child(card, "Frame", typeof(Image));
+		Child(card, "Seller", typeof(TextMeshProUGUI));
+		Child(card, "CureName", typeof(TextMeshProUGUI));
+		Child(card, "CureBackground", typeof(Image));
+		Child(card, "CureIcon", typeof(Image));
+		Child(card, "Amount", typeof(TextMeshProUGUI));
+		Child(Child(card, "Price", typeof(Image)), "PriceText", typeof(TextMeshProUGUI));
+		Child(card, "CoinIcon", typeof(Image));
+		Child(card, "Glow", typeof(Image));
+		Child(card, "Sold", typeof(Image));
+		offers.OtherPlayerOffer = card;
+
+		var backend = DynamoDBGalroren.PharmacyDynamoConnector.Instance.AdvertisedOrders;
+		backend.Clear();
+		backend.Add(new Pharmacy.PharmacyOrderAdvertised { ID = "o1", UserID = "player-17", medicine = HospitalData.BlueElixir, amount = 3, pricePerUnit = 40 });
+		backend.Add(new Pharmacy.PharmacyOrderAdvertised { ID = "o2", UserID = "player-42", medicine = HospitalData.GreenMixture, amount = 1, pricePerUnit = 120, bought = true });
+		backend.Add(new Pharmacy.PharmacyOrderAdvertised { ID = "o3", UserID = "player-5", medicine = HospitalData.EyeDrops, amount = 2, pricePerUnit = 75 });
 	}
 
 	/// <summary>

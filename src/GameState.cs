@@ -82,6 +82,19 @@ public class GameState
 			IAPController.diamondsJustPurchased = true;
 	}
 
+	public void RemoveCoins(int amount, UpsightEconomySource source, bool updateCounter)
+	{
+		AddResource(ResourceType.Coin, -amount, source, updateCounter);
+	}
+
+	/// <summary>
+	/// Puts the medicine into storage.
+	/// </summary>
+	public void AddResource(MedicineRef medicine, int amount, bool updateCounter, UpsightEconomySource source)
+	{
+		medicineStorage[medicine] = GetCureCount(medicine) + amount;
+	}
+
 	public void UpdateCounter(ResourceType type, int amount)
 	{
 		switch (type)

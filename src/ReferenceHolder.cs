@@ -10,6 +10,7 @@ public class ReferenceHolder : MonoBehaviour
 	public DailyQuestController dailyQuestController;
 	public GiftSystem giftSystem;
 	public IsoEngine.EngineController engine;
+	public Pharmacy Pharmacy;
 
 	public static ReferenceHolder Get()
 	{

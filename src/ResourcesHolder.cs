@@ -8,6 +8,11 @@ public class ResourcesHolder : MonoBehaviour
 {
 	private static ResourcesHolder instance;
 
+	/// <summary>
+	/// The medicines' sprites, in the order of HospitalData.Medicines.
+	/// </summary>
+	public Sprite[] cureSprites;
+
 	public static ResourcesHolder Get()
 	{
 		return instance;
@@ -24,5 +29,15 @@ public class ResourcesHolder : MonoBehaviour
 	public MedicineDatabaseEntry GetMedicineInfos(MedicineRef medicine)
 	{
 		return HospitalData.Medicines.Find(m => m.medicine == medicine);
+	}
+
+	public string GetNameForCure(MedicineRef medicine)
+	{
+		return GetMedicineInfos(medicine).Name;
+	}
+
+	public Sprite GetSpriteForCure(MedicineRef medicine)
+	{
+		return cureSprites[HospitalData.Medicines.FindIndex(m => m.medicine == medicine)];
 	}
 }

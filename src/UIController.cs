@@ -31,6 +31,7 @@ public class UIController : MonoBehaviour
 	public UIElement InfoPopUp;
 	public UIElement breastCancerPopup;
 	public BillboardAdPopUp BillboardAdPopUp;
+	public UIElement StorageFullPopUp;
 
 	void Awake()
 	{

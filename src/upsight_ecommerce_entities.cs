@@ -70,7 +70,10 @@ public enum UpsightEconomySource
 {
 	UpsightBillboardReward,
 	IAP,
-	TestModeIAP
+	TestModeIAP,
+	PharmacyItemPurchased,
+	PharmacyBuy,
+	PharmacyRefund
 }
 
 public enum UpsightMedicineSource

@@ -162,7 +162,7 @@ namespace Hospital
 
                 VisitingController.Instance.Visit(tempOffer.Order.UserID, false);
 
-                AnalyticsController.instance.ReportSocialVisit(VisitingEntryPoint.Pharmacy, tempOffer.Order.UserID);
+                UpsightController.instance.ReportSocialAction(UpsightSocialAction.VisitFromPharmacy);
             });
 
             // Parented after setup, then scale reset to 1 so the card is not distorted by the
@@ -225,14 +225,14 @@ namespace Hospital
 
                              // Coins are taken before the network call so they cannot be spent
                              // twice while it is pending.
-                             GameState.Get().RemoveCoins(order.Order.pricePerUnit, EconomySource.PharmacyItemPurchased, true);
+                             GameState.Get().RemoveCoins(order.Order.pricePerUnit, UpsightEconomySource.PharmacyItemPurchased, true);
                             PharmacyDynamoConnector.Instance.BuyAdvertisedOrder(order.Order, 
 
                             delegate
 				            {
                                 // The medicine is granted only once the server confirms the
                                 // purchase.
-                                GameState.Get().AddResource(order.Order.medicine, order.Order.amount, false, EconomySource.PharmacyBuy);
+                                GameState.Get().AddResource(order.Order.medicine, order.Order.amount, false, UpsightEconomySource.PharmacyBuy);
                                 MarkSold(order);
                             },
 
@@ -241,7 +241,7 @@ namespace Hospital
 					            Debug.Log("network exception occured: " + exception.Message);
                                 // On failure the same pricePerUnit is returned, so a failed
                                 // purchase leaves the coin balance unchanged.
-                                GameState.Get().AddCoins(order.Order.pricePerUnit, EconomySource.PharmacyRefund, true);
+                                GameState.Get().AddCoins(order.Order.pricePerUnit, UpsightEconomySource.PharmacyRefund, true);
                              });
 
                              }
@@ -259,19 +259,19 @@ namespace Hospital
                     {
                         if (GameState.Get().CanAddAmountForElixirStorage(order.Order.amount))
                         {
-                             GameState.Get().RemoveCoins(order.Order.pricePerUnit, EconomySource.PharmacyItemPurchased, true);
+                             GameState.Get().RemoveCoins(order.Order.pricePerUnit, UpsightEconomySource.PharmacyItemPurchased, true);
                             PharmacyDynamoConnector.Instance.BuyAdvertisedOrder(order.Order, 
 
                             delegate
 				            {
-                                GameState.Get().AddResource(order.Order.medicine, order.Order.amount, false, EconomySource.PharmacyBuy );
+                                GameState.Get().AddResource(order.Order.medicine, order.Order.amount, false, UpsightEconomySource.PharmacyBuy );
                                 MarkSold(order);
                             },
 
                             delegate(System.Exception exception)
 				            {
 					            Debug.Log("network exception occured: " + exception.Message);
-                                   GameState.Get().AddCoins(order.Order.pricePerUnit, EconomySource.PharmacyRefund, true);
+                                   GameState.Get().AddCoins(order.Order.pricePerUnit, UpsightEconomySource.PharmacyRefund, true);
                              });
 
                             }

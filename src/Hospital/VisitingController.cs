@@ -6,6 +6,9 @@ namespace Hospital
 	{
 		public static VisitingController Instance;
 
+		public string visitedUserID;
+		public bool visitingDummy;
+
 		public bool IsVisiting
 		{
 			get { return HospitalAreasMapController.Map.VisitingMode; }
@@ -14,6 +17,16 @@ namespace Hospital
 		void Awake()
 		{
 			Instance = this;
+		}
+
+		/// <summary>
+		/// Shows the hospital of the given player, or of a dummy player.
+		/// </summary>
+		public void Visit(string userID, bool isDummy)
+		{
+			visitedUserID = userID;
+			visitingDummy = isDummy;
+			HospitalAreasMapController.Map.VisitingMode = true;
 		}
 	}
 }

@@ -8,6 +8,7 @@ namespace IsoEngine
 	/// </summary>
 	public class CameraController : MonoBehaviour
 	{
+		public bool BlockUserInput;
 		public Vector3 destination;
 		public float padding;
 		private float moveEnd;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace IsoEngine
@@ -7,6 +9,38 @@ namespace IsoEngine
 	/// </summary>
 	public class EngineController : MonoBehaviour
 	{
+		public class MainThreadTask
+		{
+			private readonly Action action;
+
+			public MainThreadTask(Action action)
+			{
+				this.action = action;
+			}
+
+			public void Run()
+			{
+				action();
+			}
+		}
+
 		public CameraController MainCamera;
+		private readonly List<MainThreadTask> tasks = new List<MainThreadTask>();
+
+		/// <summary>
+		/// Queues the task for the engine's next frame.
+		/// </summary>
+		public void AddTask(MainThreadTask task)
+		{
+			tasks.Add(task);
+		}
+
+		void Update()
+		{
+			List<MainThreadTask> due = new List<MainThreadTask>(tasks);
+			tasks.Clear();
+			foreach (MainThreadTask task in due)
+				task.Run();
+		}
 	}
 }

@@ -1,0 +1,6 @@
+public class PharmacyOffersClickedEventArgs : BaseNotificationEventArgs
+{
+	public PharmacyOffersClickedEventArgs(string message) : base(message)
+	{
+	}
+}
