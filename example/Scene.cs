@@ -78,6 +78,8 @@ public static class Scene
 		tutorialUI.hintUI = Child(tutorial, "HintUI");
 		tutorialUI.hintUIText = Child(tutorialUI.hintUI, "HintName", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 		foreach (GameObject closed in new[] { tutorialUI.tutorialScreen, tutorialUI.indicator, tutorialUI.hintUI }) closed.SetActive(false);
+		GameObject arrow = Child(tutorial, "TutorialArrow", typeof(CanvasGroup), typeof(Image));
+		SetField(arrow.AddComponent<TutorialArrowVisibilityController>(), "canvasGroup", arrow.GetComponent<CanvasGroup>());
 
 		GameObject drawer = Child(ui, "Drawer", typeof(ScrollRect));
 		uiController.drawer = drawer.AddComponent<UIDrawerController>();
