@@ -113,7 +113,15 @@ public static class Scene
 		foreach (string icon in new[] { "doctor", "coin", "patient", "medicine", "building" })
 			hints.buttonIcons.Add(new Sprite { name = icon });
 
-		Child(root, "GameLoader").AddComponent<GameLoader>();
+		SampleView view = Child(ui, "SampleView").AddComponent<SampleView>();
+		view.CoinsText = Child(view.gameObject, "Coins", typeof(Text)).GetComponent<Text>();
+		view.DiamondsText = Child(view.gameObject, "Diamonds", typeof(Text)).GetComponent<Text>();
+		Child(ui, "SamplePresenter").AddComponent<SamplePresenter>();
+		CurrencyCountersPresenter counters = Child(ui, "CurrencyCounters").AddComponent<CurrencyCountersPresenter>();
+		SetField(counters, "coinCounter", Child(counters.gameObject, "CoinCounter", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
+		SetField(counters, "diamondCounter", Child(counters.gameObject, "DiamondCounter", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
+
+		Child(root, "GameLoader").AddComponent<GameLoader>().currencyCounters = counters;
 
 		root.SetActive(true);
 		return root;

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using TMPro;
 
 /// <summary>
-/// Stub: counters are serialized but Initialize binds nothing.
+/// Shows the coins and diamonds the game state shows.
 /// </summary>
 public class CurrencyCountersPresenter : MonoBehaviour
 {
@@ -18,5 +18,7 @@ public class CurrencyCountersPresenter : MonoBehaviour
 
     public void Initialize()
     {
+        GameState.Get().ShownCoins.Subscribe(amount => coinCounter.text = amount.ToString());
+        GameState.Get().ShownDiamonds.Subscribe(amount => diamondCounter.text = amount.ToString());
     }
 }

@@ -6,11 +6,15 @@ using UnityEngine;
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
+	public CurrencyCountersPresenter currencyCounters;
+
 	void Start()
 	{
 		GameState.CreateNew();
 		UpsightController.instance.CheckContentAvailability();
 		UpsightController.instance.timedOffer.CheckForOffer();
 		Hospital.HintsController.Get().StartUpdateHints();
+		SamplePresenter.Instance.Initialize();
+		currencyCounters.Initialize();
 	}
 }
