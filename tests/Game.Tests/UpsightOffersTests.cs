@@ -17,6 +17,12 @@ public class UpsightOffersTests : SceneTest
 		Upsight.SetManagedValue("timed_offer_end_date", ServerTime.UnixTime(DateTime.UtcNow + campaignLeft));
 	}
 
+	private static void ReadyTimedOfferContent()
+	{
+		Upsight.AddCampaign("timed_offer");
+		Controller.ReportMilestone(UpsightMilestone.TimedOffer);
+	}
+
 	[Fact]
 	public void ButtonAndToggleClicksAreReported()
 	{
@@ -123,8 +129,7 @@ public class UpsightOffersTests : SceneTest
 		Assert.Equal("No content for campaign", Status);
 		Assert.Equal(new[] { "timed_offer" }, Upsight.RecordedMilestones);
 
-		Upsight.AddCampaign("timed_offer");
-		Controller.ReportMilestone(UpsightMilestone.TimedOffer);
+		ReadyTimedOfferContent();
 		SetTimedOffer(true, 24, TimeSpan.FromHours(23));
 		offer.CheckForOffer();
 		Assert.Equal("No time for offer", Status);
@@ -134,8 +139,7 @@ public class UpsightOffersTests : SceneTest
 	[Fact]
 	public void TimedOfferShowsItsCountdownUntilBought()
 	{
-		Upsight.AddCampaign("timed_offer");
-		Controller.ReportMilestone(UpsightMilestone.TimedOffer);
+		ReadyTimedOfferContent();
 		SetTimedOffer(true, 2, TimeSpan.FromDays(1));
 		Run(45);
 		Assert.Equal("OFFER ACTIVE!", Status);
@@ -157,8 +161,7 @@ public class UpsightOffersTests : SceneTest
 	[Fact]
 	public void TimedOfferHidesAtZero()
 	{
-		Upsight.AddCampaign("timed_offer");
-		Controller.ReportMilestone(UpsightMilestone.TimedOffer);
+		ReadyTimedOfferContent();
 		SetTimedOffer(true, 0, TimeSpan.FromDays(1));
 		Controller.timedOffer.CheckForOffer();
 		Assert.True(TimedOfferButton.activeSelf);
@@ -170,8 +173,7 @@ public class UpsightOffersTests : SceneTest
 	[Fact]
 	public void TimedOfferVGPShowsTheBillboardAndChecksAgain()
 	{
-		Upsight.AddCampaign("timed_offer");
-		Controller.ReportMilestone(UpsightMilestone.TimedOffer);
+		ReadyTimedOfferContent();
 		Controller.timedOffer.ShowVGP();
 
 		Assert.Equal(new[] { "funnel.iap_vgp.1.VGPOpen" }, EventNames());
