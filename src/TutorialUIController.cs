@@ -61,7 +61,10 @@ public class TutorialUIController : MonoBehaviour
 		indicator.transform.position = target.transform.position;
 		indicator.SetActive(true);
 		if (moveCamera)
-			ReferenceHolder.Get().engine.MainCamera.SmoothMoveToPoint(target.transform.position, 1f, true, true, 7f);
+		{
+			IsoEngine.CameraController camera = ReferenceHolder.Get().engine.MainCamera;
+			camera.SmoothMoveToPoint(target.transform.position, 1f, true, true, camera.padding);
+		}
 	}
 
 	public void ShowHintIndictator(Component target, bool moveCamera = false)

@@ -156,6 +156,7 @@ namespace UnityEngine
 						object value = field.GetValue(pair.Key);
 						if (value is Object reference && map.TryGetValue(reference, out Object mapped)) value = mapped;
 						else if (value is Events.UnityEventBase) value = Activator.CreateInstance(value.GetType());
+						else if (value is System.Collections.ICollection && !(value is Array)) value = Activator.CreateInstance(value.GetType(), value);
 						field.SetValue(pair.Value, value);
 					}
 				}
