@@ -243,6 +243,7 @@ public class AddCurrencyPopUp : UIElement
 		UpdateTexts ();
 		IAPController.instance.GetPrices ();
 		this.onExit = onExit;
+		CurrentIAPFunnel funnel = UpsightController.currentIAPFunnel;
 
 		// Over these pop-ups the shop opens without a fade and without preserving hovers. Over the
 		// next two it keeps hovers but skips the fade.
@@ -272,11 +273,11 @@ public class AddCurrencyPopUp : UIElement
 		// switched.
 		SetTab(value);
 
-		if(UpsightController.currentIAPFunnel == CurrentIAPFunnel.MissingResources){
+		if(funnel == CurrentIAPFunnel.MissingResources){
 			
 			UpsightController.instance.ReportFunnelIAPMissingResources(UpsightFunnelStepIAPMissingResources.OpenIAPPopUp);
 			
-		}else if(UpsightController.currentIAPFunnel == CurrentIAPFunnel.MissingDiamonds){
+		}else if(funnel == CurrentIAPFunnel.MissingDiamonds){
 			
 			UpsightController.instance.ReportFunnelIAPMissingDiamonds(UpsightFunnelStepIAPMissingDiamonds.OpenIAPPopUp);
 		}

@@ -410,7 +410,7 @@ public class UpsightController : MonoBehaviour {
 	public void ReportCustomStarterPack(int packNo) {
 		Dictionary<string, object> customParams = new Dictionary<string, object>();
 		customParams.Add("special_offer_number", packNo);
-		Upsight.recordCustomEvent(UpsightStrings.StarterPack, customParams);
+		Upsight.recordCustomEvent(UpsightStrings.CustomStarterPack, customParams);
 	}
 	
 	public void ReportItemBuild(UpsightBuildingAction action, string tag, Hospital.HospitalArea area, bool wasMissingCoins, bool isDecorations) {

@@ -172,6 +172,7 @@ namespace Hospital
                                     this.HideButton();
                                 }
                                 this.hintList.Remove(bethunter[i]);
+                                this.doctorMedicineHints.Remove((DoctorMedicineHint)bethunter[i]);
                                 counter++;
                                 if (counter >= toReset && !resetAll)
                                 {
@@ -468,7 +469,7 @@ namespace Hospital
             
             if (this.hintList != null && this.hintList.Count > 0)
             {
-                for (int i = 0; i < this.hintList.Count; i++)
+                for (int i = this.hintList.Count - 1; i >= 0; i--)
                 {
                     if (this.hintList.ElementAt(i) is PatientStatusHint)
                     {

@@ -200,7 +200,7 @@ public class HintsTests : SceneTest
 	}
 
 	[Fact]
-	public void OnlyDoctorHintsNeedingTheFewestMedicinesStayEnabled()
+	public void OnlyDoctorHintsNeedingTheFewestMedicinesStayEnabledAndARemovedOneNoLongerCounts()
 	{
 		Hints.RemoveAllHints();
 		var blue = new DoctorMedicineHint(HospitalData.BlueElixir);
@@ -214,6 +214,10 @@ public class HintsTests : SceneTest
 		Assert.Equal(3, blue.medsCounter);
 		Assert.False(blue.isEnable);
 		Assert.True(yellow.isEnable);
+
+		Hints.RemoveHint(new DoctorMedicineHint(HospitalData.YellowElixir));
+		Hints.UpdateAllHintsWithMedicineCount();
+		Assert.True(blue.isEnable);
 	}
 
 	[Fact]
@@ -223,8 +227,9 @@ public class HintsTests : SceneTest
 		Store(HospitalData.BlueElixir, 1);
 		var curable = new PatientStatusHint(Patient(HospitalData.BlueElixir), PatientStatusHint.PatientStatus.Cured, "Bed");
 		var stuck = new PatientStatusHint(Patient(HospitalData.YellowElixir), PatientStatusHint.PatientStatus.Cured, "Bed");
+		var stuckToo = new PatientStatusHint(Patient(HospitalData.GreenMixture), PatientStatusHint.PatientStatus.Cured, "Bed");
 		var wrong = new PatientStatusHint(Patient(), PatientStatusHint.PatientStatus.Cured, "Bed");
-		foreach (Hint hint in new[] { curable, stuck, wrong }) Hints.AddHint(hint);
+		foreach (Hint hint in new[] { curable, stuck, stuckToo, wrong }) Hints.AddHint(hint);
 
 		Hints.UpdateAllHintsWithPatientsStatus();
 		Assert.Equal(new Hint[] { curable, wrong }, Hints.hintList);

@@ -68,6 +68,18 @@ public class ShopTests : SceneTest
 	}
 
 	[Fact]
+	public void OpeningTheClosedShopReportsTheMissingFunnelItWasOpenedFrom()
+	{
+		UpsightController.currentIAPFunnel = CurrentIAPFunnel.MissingResources;
+		Shop.Open(0);
+		Shop.Exit();
+		UpsightController.currentIAPFunnel = CurrentIAPFunnel.MissingDiamonds;
+		Shop.Open(1);
+		Assert.Equal(new[] { "funnel.iap_vgp.1.VGPOpen", "funnel.iap_missing_resources.1.OpenIAPPopUp",
+			"funnel.iap_vgp.1.VGPOpen", "funnel.iap_missing_diamonds.1.OpenIAPPopUp" }, EventNames());
+	}
+
+	[Fact]
 	public void BundlesTabShowsSuperBundlesFromLevelFifteen()
 	{
 		bool? exitedWith = null;

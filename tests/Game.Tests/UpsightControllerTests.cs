@@ -224,12 +224,12 @@ public class UpsightControllerTests : SceneTest
 		Controller.ReportIAPStore(true);
 		Controller.ReportIAPStore(false);
 
-		Assert.Equal(new[] { "load_time", "levelup.9", "starter_pack", "ui.building_build", "ui.building_stored", "ui.building_restored",
+		Assert.Equal(new[] { "load_time", "levelup.9", "starter_pack_purchased", "ui.building_build", "ui.building_stored", "ui.building_restored",
 			"economy.panacea_upgraded", "economy.tank_upgraded", "economy.storage_upgraded", "bug.level_zero", "bug.plantation",
 			"loading.assets", "ui.shop.buy", "ui.store.open", "ui.store.exit" }, EventNames());
 		Assert.Equal("1000", Events("levelup.9")[0]["coins"]);
 		Assert.Equal("20", Events("levelup.9")[0]["diamonds"]);
-		Assert.Equal(2, Events("starter_pack")[0]["special_offer_number"]);
+		Assert.Equal(2, Events("starter_pack_purchased")[0]["special_offer_number"]);
 		Assert.Equal(true, Events("ui.building_build")[0]["was_missing_coins"]);
 		Assert.False(Events("ui.building_stored")[0].ContainsKey("was_missing_coins"));
 		Assert.Equal(true, Events("ui.building_stored")[0]["is_decoration"]);
