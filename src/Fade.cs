@@ -22,18 +22,30 @@ public class Fade : MonoBehaviour
 		UpdateFadePosition();
 	}
 
+	/// <summary>
+	/// While another pop-up stays open, the fade moves beneath it instead of going.
+	/// </summary>
 	public static void FadeOut()
 	{
-		instance.fadeImage.SetActive(false);
+		if (TopOpenPopUp() != null)
+			UpdateFadePosition();
+		else
+			instance.fadeImage.SetActive(false);
 	}
 
 	public static void UpdateFadePosition()
 	{
 		Transform fade = instance.fadeImage.transform;
-		Transform top = fade.parent.Cast<Transform>().LastOrDefault(t => t != fade && t.gameObject.activeSelf && t.GetComponent<UIElement>() != null);
+		Transform top = TopOpenPopUp();
 		if (top == null)
 			return;
 		fade.SetAsLastSibling();
 		fade.SetSiblingIndex(top.GetSiblingIndex());
+	}
+
+	private static Transform TopOpenPopUp()
+	{
+		Transform fade = instance.fadeImage.transform;
+		return fade.parent.Cast<Transform>().LastOrDefault(t => t != fade && t.gameObject.activeSelf && t.GetComponent<UIElement>() != null);
 	}
 }

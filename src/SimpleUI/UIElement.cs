@@ -43,6 +43,7 @@ namespace SimpleUI
 		/// </summary>
 		public virtual void Open(bool isFadeIn = true, bool preservesHovers = false)
 		{
+			bool wasOpen = isOpen;
 			isOpen = true;
 			SetVisible(true);
 			UIController.get.mainUI.SetActive(false);
@@ -50,15 +51,17 @@ namespace SimpleUI
 				UIController.get.CloseHovers();
 			if (isFadeIn)
 				Fade.FadeIn();
-			if (onUIElementOpen != null)
+			if (!wasOpen && onUIElementOpen != null)
 				onUIElementOpen(uiElementType);
 		}
 
 		/// <summary>
-		/// With isFadeOut the fade goes, and with hidePopupWithShowMainUI the main UI comes back.
+		/// With isFadeOut the fade goes, or moves beneath a pop-up that stays open, and with
+		/// hidePopupWithShowMainUI the main UI comes back.
 		/// </summary>
 		public virtual void Exit(bool isFadeOut = true, bool preservesHovers = true, bool hidePopupWithShowMainUI = true)
 		{
+			bool wasOpen = isOpen;
 			isOpen = false;
 			SetVisible(false);
 			if (!preservesHovers)
@@ -67,7 +70,7 @@ namespace SimpleUI
 				Fade.FadeOut();
 			if (hidePopupWithShowMainUI)
 				UIController.get.mainUI.SetActive(true);
-			if (onUIElementExit != null)
+			if (wasOpen && onUIElementExit != null)
 				onUIElementExit(uiElementType);
 		}
 

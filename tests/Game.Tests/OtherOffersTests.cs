@@ -48,6 +48,15 @@ public class OtherOffersTests : SceneTest
 	}
 
 	[Fact]
+	public void OpeningOverThePharmacyKeepsTheFadeBeneathTheOffers()
+	{
+		offers.Open();
+		GameObject fade = Find<Fade>("Popups").fadeImage;
+		Assert.True(fade.activeSelf);
+		Assert.Equal(offers.transform.GetSiblingIndex() - 1, fade.transform.GetSiblingIndex());
+	}
+
+	[Fact]
 	public void ALaterOpenActualizesTheCardsOnTheNextFrame()
 	{
 		offers.Open();

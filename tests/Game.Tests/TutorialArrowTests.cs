@@ -25,11 +25,21 @@ public class TutorialArrowTests : SceneTest
 		UI.PharmacyPopUp.Open();
 		Assert.Equal(1f, arrow.alpha);
 		UI.PatientCard.Open();
-		UI.PatientCard.Open();
 		Assert.Equal(0f, arrow.alpha);
 		UI.PatientCard.Exit();
+		Assert.Equal(1f, arrow.alpha);
+	}
+
+	[Fact]
+	public void SwitchingTheShopsTabsAndExitingOnceLeavesNoPopUpCounted()
+	{
+		Step.pointerVisibleOnPopups = new[] { UIElement.UIElementType.Pharmacy };
+		AddCurrencyPopUp shop = IAPController.instance.addCurrencyPopUp;
+		shop.Open(0);
+		shop.Open(2);
+		shop.Open(1);
 		Assert.Equal(0f, arrow.alpha);
-		UI.PatientCard.Exit();
+		shop.ButtonExit();
 		Assert.Equal(1f, arrow.alpha);
 	}
 
