@@ -3,6 +3,7 @@ using IsoEngine;
 using SimpleUI;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -28,6 +29,8 @@ public static class Scene
 		uiController.timedOfferButton = Child(ui, "TimedOfferButton", typeof(Button));
 		uiController.timedOfferButton.SetActive(false);
 		uiController.timedOfferTimerText = Child(uiController.timedOfferButton, "Timer", typeof(Text)).GetComponent<Text>();
+		uiController.timedOfferButton.GetComponent<Button>().onClick.AddListener(upsightController.timedOffer.ShowVGP);
+		uiController.starterPackButton.GetComponent<Button>().onClick.AddListener(upsightController.starterPack.ShowVGP);
 
 		GameObject panel = Child(root, "UpsightTestObjects");
 		UpsightTestObjects testObjects = panel.AddComponent<UpsightTestObjects>();
@@ -38,6 +41,10 @@ public static class Scene
 		testObjects.offerDurationText = Child(panel, "OfferDuration", typeof(Text)).GetComponent<Text>();
 		testObjects.offerActiveText = Child(panel, "OfferActive", typeof(Text)).GetComponent<Text>();
 		Child(panel, "TimedOfferStatus", typeof(Text));
+		Child(panel, "ReportMilestone", typeof(Button)).GetComponent<Button>().onClick.AddListener(testObjects.ButtonReportMilestone);
+		Child(panel, "PrepareBillboard", typeof(Button)).GetComponent<Button>().onClick.AddListener(testObjects.ButtonPrepareBillboard);
+		Child(panel, "RegisterForPush", typeof(Button)).GetComponent<Button>().onClick.AddListener(testObjects.ButtonRegisterForPush);
+		Child(panel, "UnregisterForPush", typeof(Button)).GetComponent<Button>().onClick.AddListener(testObjects.ButtonUnregisterForPush);
 
 		UpsightButtonLogger buttonLogger = Child(ui, "SettingsButton", typeof(Button)).AddComponent<UpsightButtonLogger>();
 		buttonLogger.popUpName = "main";
@@ -77,6 +84,7 @@ public static class Scene
 		tutorialUI.indicator = Child(tutorial, "Indicator", typeof(Image));
 		tutorialUI.hintUI = Child(tutorial, "HintUI");
 		tutorialUI.hintUIText = Child(tutorialUI.hintUI, "HintName", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		Child(tutorialUI.hintUI, "Close", typeof(Button)).GetComponent<Button>().onClick.AddListener(() => tutorialUI.hintUI.SetActive(false));
 		foreach (GameObject closed in new[] { tutorialUI.tutorialScreen, tutorialUI.indicator, tutorialUI.hintUI }) closed.SetActive(false);
 		GameObject arrow = Child(tutorial, "TutorialArrow", typeof(CanvasGroup), typeof(Image));
 		SetField(arrow.AddComponent<TutorialArrowVisibilityController>(), "canvasGroup", arrow.GetComponent<CanvasGroup>());
@@ -101,10 +109,11 @@ public static class Scene
 		ads.AddComponent<AdsController>();
 		ads.AddComponent<UnityAdsController>();
 		Child(root, "BundleManager").AddComponent<BundleManager>();
-		BuildOtherOffers(uiController.PharmacyPopUp.transform.parent.gameObject, Child(root, "Prefabs"));
+		BuildOtherOffers(uiController.PharmacyPopUp, Child(root, "Prefabs"));
 
 		HintsController hints = Child(ui, "Hints").AddComponent<HintsController>();
 		hints.hintButton = Child(ui, "HintButton", typeof(Button), typeof(Animator));
+		hints.hintButton.GetComponent<Button>().onClick.AddListener(hints.Open);
 		hints.hintIconImage = Child(hints.hintButton, "Icon", typeof(Image)).GetComponent<Image>();
 		hints.hintCureIcon = Child(hints.hintButton, "CureIcon", typeof(Image));
 		Child(hints.hintButton, "Label", typeof(TextMeshProUGUI));
@@ -116,7 +125,11 @@ public static class Scene
 		SampleView view = Child(ui, "SampleView").AddComponent<SampleView>();
 		view.CoinsText = Child(view.gameObject, "Coins", typeof(Text)).GetComponent<Text>();
 		view.DiamondsText = Child(view.gameObject, "Diamonds", typeof(Text)).GetComponent<Text>();
-		Child(ui, "SamplePresenter").AddComponent<SamplePresenter>();
+		SamplePresenter presenter = Child(ui, "SamplePresenter").AddComponent<SamplePresenter>();
+		Child(view.gameObject, "CoinsPlus", typeof(Button)).GetComponent<Button>().onClick.AddListener(presenter.CoinsPlusButton);
+		Child(view.gameObject, "CoinsMinus", typeof(Button)).GetComponent<Button>().onClick.AddListener(presenter.CoinsMinusButton);
+		Child(view.gameObject, "DiamondsPlus", typeof(Button)).GetComponent<Button>().onClick.AddListener(presenter.DiamondsPlusButton);
+		Child(view.gameObject, "DiamondsMinus", typeof(Button)).GetComponent<Button>().onClick.AddListener(presenter.DiamondsMinusButton);
 		CurrencyCountersPresenter counters = Child(ui, "CurrencyCounters").AddComponent<CurrencyCountersPresenter>();
 		SetField(counters, "coinCounter", Child(counters.gameObject, "CoinCounter", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
 		SetField(counters, "diamondCounter", Child(counters.gameObject, "DiamondCounter", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
@@ -155,17 +168,24 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// Other players' pharmacy offers: the pop-up, the offer card it copies (kept under an inactive
-	/// root, as a prefab is) and what the backend holds.
+	/// Other players' pharmacy offers: the pop-up with the pharmacy's button that opens it, the offer
+	/// card it copies (kept under an inactive root, as a prefab is) and what the backend holds.
 	/// </summary>
-	private static void BuildOtherOffers(GameObject popups, GameObject prefabs)
+	private static void BuildOtherOffers(UIElement pharmacy, GameObject prefabs)
 	{
-		OtherOffersPopUp offers = Popup<OtherOffersPopUp>(popups, UIElement.UIElementType.OtherOffers);
+		OtherOffersPopUp offers = Popup<OtherOffersPopUp>(pharmacy.transform.parent.gameObject, UIElement.UIElementType.OtherOffers);
+		Child(pharmacy.gameObject, "OtherOffers", typeof(Button)).GetComponent<Button>().onClick.AddListener(offers.Open);
 		offers.OffersPerPage = 12;
 		offers.ScrollPanel = Child(offers.gameObject, "Scroll", typeof(ScrollRect)).GetComponent<ScrollRect>();
 		offers.content = Child(offers.ScrollPanel.gameObject, "Content", typeof(RectTransform)).transform;
-		SetField(offers, "PageRefreshButton", Child(offers.gameObject, "Refresh", typeof(Button)));
-		SetField(offers, "PageRefreshSpeedUpButton", Child(offers.gameObject, "SpeedUp", typeof(Button)));
+		Button refresh = Child(offers.gameObject, "Refresh", typeof(Button)).GetComponent<Button>();
+		Button speedUp = Child(offers.gameObject, "SpeedUp", typeof(Button)).GetComponent<Button>();
+		refresh.onClick.AddListener(offers.SpeedUpAndRefresh);
+		speedUp.onClick.AddListener(offers.SpeedUp);
+		SetField(offers, "PageRefreshButton", refresh.gameObject);
+		SetField(offers, "PageRefreshSpeedUpButton", speedUp.gameObject);
+		Child(offers.gameObject, "Back", typeof(Button)).GetComponent<Button>().onClick.AddListener(offers.ReturnToPharmacy);
+		Child(offers.gameObject, "Close", typeof(Button)).GetComponent<Button>().onClick.AddListener(offers.Exit);
 		SetField(offers, "counter", Child(offers.gameObject, "Counter", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
 
 		prefabs.SetActive(false);
@@ -225,10 +245,13 @@ public static class Scene
 			shop.cardAnims[i] = card.GetComponent<Animator>();
 			(coin ? shop.coinAmountTexts : shop.diamondAmountsTexts)[i % 6] = Child(card, "Amount", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 			(coin ? shop.coinPriceTexts : shop.diamondPriceTexts)[i % 6] = Child(card, "Price", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+			int package = i % 6;
+			card.GetComponent<Button>().onClick.AddListener(coin ? (UnityAction)(() => shop.PurchaseCoinPackage(package)) : () => shop.PurchaseDiamondPackage(package));
 		}
 		shop.buttonAnimPhone = new RuntimeAnimatorController { name = "ButtonPhone" };
 		shop.buttonAnimTablet = new RuntimeAnimatorController { name = "ButtonTablet" };
 		shop.exitRect = Rect(popUp, "Exit", typeof(Button));
+		shop.exitRect.GetComponent<Button>().onClick.AddListener(shop.ButtonExit);
 		shop.glowAndStripes = Child(popUp, "GlowAndStripes", typeof(Image));
 
 		GameObject bundleContent = Child(shop.Bundles, "BundleContent", typeof(VerticalLayoutGroup));
@@ -240,6 +263,8 @@ public static class Scene
 		shop.videoForCoins = Child(row1, "VideoForCoins", typeof(Button));
 		shop.videoForCoinsReward = Child(shop.videoForCoins, "Reward", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 		shop.breastCancer = Child(row1, "BreastCancerFoundation", typeof(Button));
+		shop.videoForCoins.GetComponent<Button>().onClick.AddListener(shop.VideoForCoins);
+		shop.breastCancer.GetComponent<Button>().onClick.AddListener(shop.BreastCancerFoundation);
 		shop.superBundleCards = new SuperBundleUICard[3];
 		for (int i = 0; i < 3; i++)
 		{

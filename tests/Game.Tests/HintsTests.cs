@@ -334,10 +334,10 @@ public class HintsTests : SceneTest
 	[Fact]
 	public void OpenShowsTheHintUIAndCountsTheHintAsShown()
 	{
-		Hints.Open();
+		Press(Hints.hintButton);
 		Assert.False(Tutorial.hintUI.activeSelf);
 		Run(14);
-		Hints.Open();
+		Press(Hints.hintButton);
 		Assert.True(Tutorial.hintUI.activeSelf);
 		Assert.Equal("ROOMS/EYE_DROPS_LAB", Tutorial.hintUIText.text);
 		Assert.True(Hints.currentHint.showed);

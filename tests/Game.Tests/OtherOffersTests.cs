@@ -18,7 +18,12 @@ public class OtherOffersTests : SceneTest
 		offers = GameObject.Find("Popups").transform.Cast<Transform>().Select(t => t.GetComponent<OtherOffersPopUp>()).First(p => p != null);
 		camera = ReferenceHolder.Get().engine.MainCamera;
 		NotificationCenter.Instance.PharmacyOffersClicked = delegate { notifications++; };
+	}
+
+	private static void OpenFromThePharmacy()
+	{
 		UIController.get.PharmacyPopUp.Open();
+		Press(GameObject.Find("OtherOffers"));
 	}
 
 	private GameObject Button(string name) { return offers.transform.Cast<Transform>().First(t => t.name == name).gameObject; }
@@ -30,7 +35,7 @@ public class OtherOffersTests : SceneTest
 	[Fact]
 	public void FirstOpenFetchesTheOffersAndLocksRefresh()
 	{
-		offers.Open();
+		OpenFromThePharmacy();
 		Assert.False(UIController.get.PharmacyPopUp.gameObject.activeSelf);
 		Assert.True(camera.BlockUserInput);
 		Assert.Equal(1, notifications);
@@ -50,7 +55,7 @@ public class OtherOffersTests : SceneTest
 	[Fact]
 	public void OpeningOverThePharmacyKeepsTheFadeBeneathTheOffers()
 	{
-		offers.Open();
+		OpenFromThePharmacy();
 		GameObject fade = Find<Fade>("Popups").fadeImage;
 		Assert.True(fade.activeSelf);
 		Assert.Equal(offers.transform.GetSiblingIndex() - 1, fade.transform.GetSiblingIndex());
@@ -59,10 +64,10 @@ public class OtherOffersTests : SceneTest
 	[Fact]
 	public void ALaterOpenActualizesTheCardsOnTheNextFrame()
 	{
-		offers.Open();
-		offers.Exit();
+		OpenFromThePharmacy();
+		Press(Button("Close"));
 		PharmacyDynamoConnector.Instance.AdvertisedOrders[0].bought = true;
-		offers.Open();
+		OpenFromThePharmacy();
 		Assert.False(Sold(0));
 		Assert.Equal(2, notifications);
 
@@ -74,13 +79,13 @@ public class OtherOffersTests : SceneTest
 	[Fact]
 	public void SpeedUpEndsTheLockAndRefreshReplacesTheCards()
 	{
-		offers.Open();
-		offers.SpeedUp();
+		OpenFromThePharmacy();
+		Press(Button("SpeedUp"));
 		Assert.True(Button("Refresh").activeSelf);
 		Assert.False(Button("SpeedUp").activeSelf || Button("Counter").activeSelf);
 
 		PharmacyDynamoConnector.Instance.AdvertisedOrders.RemoveAt(2);
-		offers.SpeedUpAndRefresh();
+		Press(Button("Refresh"));
 		Assert.False(Button("Refresh").activeSelf);
 		Host.RunFrame();
 		Assert.Equal(2, offers.content.childCount);
@@ -89,7 +94,7 @@ public class OtherOffersTests : SceneTest
 	[Fact]
 	public void ACardVisitsItsSellerAndReturnLeadsBackToThePharmacy()
 	{
-		offers.Open();
+		OpenFromThePharmacy();
 		offers.content.GetChild(2).GetComponent<Button>().onClick.Invoke();
 		Assert.False(offers.gameObject.activeSelf);
 		Assert.False(camera.BlockUserInput);
@@ -99,8 +104,8 @@ public class OtherOffersTests : SceneTest
 		ReferenceHolder.Get().Pharmacy.SpeedUpPageRefresh();
 		Assert.False(Button("Refresh").activeSelf);
 
-		offers.Open();
-		offers.ReturnToPharmacy();
+		OpenFromThePharmacy();
+		Press(Button("Back"));
 		Assert.False(offers.gameObject.activeSelf);
 		Assert.True(UIController.get.PharmacyPopUp.gameObject.activeSelf);
 	}

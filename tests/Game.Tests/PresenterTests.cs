@@ -13,13 +13,8 @@ public class PresenterTests : SceneTest
 		Assert.Equal(state.Coins.Value.ToString(), view.CoinsText.text);
 		int coins = state.Coins.Value, diamonds = state.Diamonds.Value;
 
-		SamplePresenter presenter = SamplePresenter.Instance;
-		presenter.CoinsPlusButton();
-		presenter.CoinsPlusButton();
-		presenter.CoinsMinusButton();
-		presenter.DiamondsPlusButton();
-		presenter.DiamondsMinusButton();
-		presenter.DiamondsMinusButton();
+		foreach (string button in new[] { "CoinsPlus", "CoinsPlus", "CoinsMinus", "DiamondsPlus", "DiamondsMinus", "DiamondsMinus" })
+			Press(GameObject.Find(button));
 
 		Assert.Equal((coins + 1).ToString(), view.CoinsText.text);
 		Assert.Equal((diamonds - 1).ToString(), view.DiamondsText.text);

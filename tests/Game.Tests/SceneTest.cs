@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Facebook.Unity;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,6 +41,11 @@ public abstract class SceneTest
 	protected static List<string> EventNames()
 	{
 		return Upsight.RecordedEvents.Select(e => e.Key).ToList();
+	}
+
+	protected static void Press(GameObject button)
+	{
+		button.GetComponent<Button>().onClick.Invoke();
 	}
 
 	protected static T Find<T>(string name)

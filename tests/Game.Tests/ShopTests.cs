@@ -90,7 +90,7 @@ public class ShopTests : SceneTest
 		Assert.Same(Shop.ActiveTab, Shop.BundlesTabImage.sprite);
 		Assert.True(Shop.BundlesTab.GetSiblingIndex() > Shop.CoinsTab.GetSiblingIndex());
 		Assert.Equal(0.68f, Shop.scrollRects[2].normalizedPosition.x);
-		Shop.ButtonExit();
+		Press(Shop.exitRect.gameObject);
 		Assert.False(exitedWith);
 
 		GameState.Get().actualLevel = 15;
@@ -138,20 +138,20 @@ public class ShopTests : SceneTest
 	{
 		GameState state = GameState.Get();
 		Shop.Open();
-		Shop.PurchaseCoinPackage(0);
-		Shop.PurchaseDiamondPackage(0);
+		Press(Shop.cardAnims[0].gameObject);
+		Press(Shop.cardAnims[6].gameObject);
 		Assert.Equal(1000, state.CoinAmount);
 		Assert.Equal(20, state.DiamondAmount);
 		Assert.Equal(0, state.IAPPurchasesCount);
 		Assert.False(Shop.isTestBuild);
 
 		UnityPurchasing.PayNextPurchase();
-		Shop.PurchaseCoinPackage(1);
+		Press(Shop.cardAnims[1].gameObject);
 		Assert.Equal(6500, state.CoinAmount);
 		Assert.Equal(6500, state.ShownCoins.Value);
 		Assert.False(IAPController.diamondsJustPurchased);
 		UnityPurchasing.PayNextPurchase();
-		Shop.PurchaseDiamondPackage(2);
+		Press(Shop.cardAnims[8].gameObject);
 		Assert.Equal(50, state.DiamondAmount);
 		Assert.Equal(2, state.IAPPurchasesCount);
 		Assert.True(state.IAPBoughtLately);
@@ -178,7 +178,7 @@ public class ShopTests : SceneTest
 		UI.BuyResourcesPopUp.SetVisible(false);
 		Assert.True(UI.BuyResourcesPopUp.IsHidden());
 		Shop.Open(0);
-		Shop.ButtonExit();
+		Press(Shop.exitRect.gameObject);
 		Assert.True(UI.BuyResourcesPopUp.gameObject.activeSelf);
 		UI.BuyResourcesPopUp.Exit();
 
@@ -192,14 +192,14 @@ public class ShopTests : SceneTest
 	public void VideoForCoinsAndTheCharityOpenTheirPopUps()
 	{
 		Shop.Open(2);
-		Shop.VideoForCoins();
+		Press(Shop.videoForCoins);
 		BillboardAdPopUp billboard = UI.BillboardAdPopUp;
 		Assert.True(billboard.gameObject.activeSelf && billboard.noVideoContent.activeSelf);
 		Assert.False(billboard.beforeAdContent.activeSelf);
 		Assert.True(billboard.transform.GetSiblingIndex() > Shop.transform.GetSiblingIndex());
 
 		billboard.Exit();
-		Shop.BreastCancerFoundation();
+		Press(Shop.breastCancer);
 		Assert.False(Shop.gameObject.activeSelf);
 		Assert.True(UI.breastCancerPopup.gameObject.activeSelf);
 	}

@@ -39,7 +39,7 @@ public class TutorialArrowTests : SceneTest
 		shop.Open(2);
 		shop.Open(1);
 		Assert.Equal(0f, arrow.alpha);
-		shop.ButtonExit();
+		Press(shop.exitRect.gameObject);
 		Assert.Equal(1f, arrow.alpha);
 	}
 

@@ -87,7 +87,7 @@ public class UpsightOffersTests : SceneTest
 		Assert.Single(Upsight.RecordedMilestones, "starter_pack");
 
 		UpsightController.currentIAPFunnel = CurrentIAPFunnel.MissingDiamonds;
-		pack.ShowVGP();
+		Press(UIController.get.starterPackButton);
 		Assert.Equal(CurrentIAPFunnel.VGP, UpsightController.currentIAPFunnel);
 		Assert.Equal(new[] { "funnel.iap_vgp.1.VGPOpen" }, EventNames());
 		Assert.Equal(new[] { "starter_pack" }, Upsight.ShownBillboards);
@@ -174,7 +174,7 @@ public class UpsightOffersTests : SceneTest
 	public void TimedOfferVGPShowsTheBillboardAndChecksAgain()
 	{
 		ReadyTimedOfferContent();
-		Controller.timedOffer.ShowVGP();
+		Press(TimedOfferButton);
 
 		Assert.Equal(new[] { "funnel.iap_vgp.1.VGPOpen" }, EventNames());
 		Assert.Equal(new[] { "timed_offer" }, Upsight.ShownBillboards);
@@ -195,17 +195,17 @@ public class UpsightOffersTests : SceneTest
 		Assert.Equal(Upsight.getManagedInt("timed_offer_end_date").ToString(), panel.offerEndDateText.text);
 
 		Upsight.AddCampaign("timed_offer");
-		panel.ButtonReportMilestone();
+		Press(GameObject.Find("ReportMilestone"));
 		UpsightEventListener.test = 2;
 		Host.RunFrame();
 		Assert.Equal(Color.green, panel.isAvailable.color);
 		Assert.Equal(Color.red, panel.indicator2.color);
 
-		panel.ButtonPrepareBillboard();
+		Press(GameObject.Find("PrepareBillboard"));
 		Assert.Equal(new[] { "timed_offer" }, Upsight.ShownBillboards);
-		panel.ButtonUnregisterForPush();
+		Press(GameObject.Find("UnregisterForPush"));
 		Assert.False(Upsight.PushRegistered);
-		panel.ButtonRegisterForPush();
+		Press(GameObject.Find("RegisterForPush"));
 		Assert.True(Upsight.PushRegistered);
 		UpsightEventListener.test = 0;
 	}
