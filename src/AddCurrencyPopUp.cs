@@ -243,6 +243,7 @@ public class AddCurrencyPopUp : UIElement
 		UpdateTexts ();
 		IAPController.instance.GetPrices ();
 		this.onExit = onExit;
+		this.onExitWithParam = null;
 		CurrentIAPFunnel funnel = UpsightController.currentIAPFunnel;
 
 		// Over these pop-ups the shop opens without a fade and without preserving hovers. Over the
@@ -292,6 +293,7 @@ public class AddCurrencyPopUp : UIElement
 		UpdateTexts ();
 		IAPController.instance.GetPrices ();
 		this.onExitWithParam = onExitWithParam;
+		this.onExit = null;
 
 		if(UIController.get.PatientCard.isActiveAndEnabled ||
 			UIController.get.DailyQuestPopUpUI.isActiveAndEnabled){
@@ -344,7 +346,8 @@ public class AddCurrencyPopUp : UIElement
 
 	public override void Exit(bool isFadeOut = true, bool preservesHovers = true, bool hidePopupWithShowMainUI = true)
 	{
-		// Both callbacks run before the pop-up closes, whichever Open variant set them.
+		// Each Open variant clears the other's callback, so only the last opening's callback runs,
+		// before the pop-up closes.
 		if (onExit != null)
 			onExit ();
 

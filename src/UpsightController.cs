@@ -595,8 +595,8 @@ public class UpsightController : MonoBehaviour {
 
 	/// <summary>
 	/// Rewards are granted in list order, and the index staggers each particle delay by one second:
-	/// 0.25 s, 1.25 s, 2.25 s and so on. Clear runs only after every grant returns, so an unknown
-	/// reward throws before the list is emptied.
+	/// 0.25 s, 1.25 s, 2.25 s and so on. The list is emptied even when an unknown reward throws, so
+	/// no reward is granted twice.
 	/// </summary>
 	public void GrantPendingRewards()
 	{
@@ -606,12 +606,17 @@ public class UpsightController : MonoBehaviour {
 			return;
 		}
 		
-		for (int i = 0; i < pendingRewards.Count; i++)
+		try
 		{
-			GrantReward(pendingRewards[i], i);
+			for (int i = 0; i < pendingRewards.Count; i++)
+			{
+				GrantReward(pendingRewards[i], i);
+			}
 		}
-		
-		pendingRewards.Clear();
+		finally
+		{
+			pendingRewards.Clear();
+		}
 	}
 
 	private void GrantReward(UpsightReward reward, int index)

@@ -34,19 +34,18 @@ public class UpsightTimedOffer : MonoBehaviour {
 			if (debugText) {
 				debugText.text = "Offer Inactive";
 			}
+			if (UIController.get != null)
+				HideButton ();
 			return;
 		}
 
-        if (Hospital.HospitalAreasMapController.Map != null)
+        if (Hospital.HospitalAreasMapController.Map == null || Hospital.HospitalAreasMapController.Map.VisitingMode || UIController.get == null)
         {
-            if (Hospital.HospitalAreasMapController.Map.VisitingMode && UIController.get != null)
+            if (debugText)
             {
-                if (debugText)
-                {
-                    debugText.text = "Visiting or map not loaded";
-                }
-                return;
+                debugText.text = "Visiting or map not loaded";
             }
+            return;
         }
 
 		if (UIController.get.starterPackButton.activeSelf) {

@@ -53,7 +53,10 @@ namespace Hospital
                 ReferenceHolder.Get().Pharmacy.RefreshOrders(
                     () =>
                     {
-                        RefreshOffers(ReferenceHolder.Get().Pharmacy.offers);
+                        ReferenceHolder.Get().engine.AddTask(new global::IsoEngine.EngineController.MainThreadTask(() =>
+                        {
+                            RefreshOffers(ReferenceHolder.Get().Pharmacy.offers);
+                        }));
                     },
                     () =>
                     {

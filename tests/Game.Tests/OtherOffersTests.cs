@@ -39,6 +39,8 @@ public class OtherOffersTests : SceneTest
 		Assert.False(UIController.get.PharmacyPopUp.gameObject.activeSelf);
 		Assert.True(camera.BlockUserInput);
 		Assert.Equal(1, notifications);
+		Assert.Equal(0, offers.content.childCount);
+		Host.RunFrame();
 		Assert.Equal(3, offers.content.childCount);
 		Assert.Equal("MEDICINE/BLUE_ELIXIR", CardText(0, 2));
 		Assert.Equal("x3", CardText(0, 5));
@@ -65,6 +67,7 @@ public class OtherOffersTests : SceneTest
 	public void ALaterOpenActualizesTheCardsOnTheNextFrame()
 	{
 		OpenFromThePharmacy();
+		Host.RunFrame();
 		Press(Button("Close"));
 		PharmacyDynamoConnector.Instance.AdvertisedOrders[0].bought = true;
 		OpenFromThePharmacy();
@@ -95,6 +98,7 @@ public class OtherOffersTests : SceneTest
 	public void ACardVisitsItsSellerAndReturnLeadsBackToThePharmacy()
 	{
 		OpenFromThePharmacy();
+		Host.RunFrame();
 		offers.content.GetChild(2).GetComponent<Button>().onClick.Invoke();
 		Assert.False(offers.gameObject.activeSelf);
 		Assert.False(camera.BlockUserInput);

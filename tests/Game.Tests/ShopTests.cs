@@ -92,6 +92,10 @@ public class ShopTests : SceneTest
 		Assert.Equal(0.68f, Shop.scrollRects[2].normalizedPosition.x);
 		Press(Shop.exitRect.gameObject);
 		Assert.False(exitedWith);
+		exitedWith = null;
+		Shop.Open(0);
+		Shop.Exit();
+		Assert.Null(exitedWith);
 
 		GameState.Get().actualLevel = 15;
 		Shop.OpenWithParam(2);

@@ -321,11 +321,14 @@ public class UpsightControllerTests : SceneTest
 	}
 
 	[Fact]
-	public void AnUnknownRewardThrowsAndStaysPending()
+	public void AnUnknownRewardThrowsAndTheRewardsBeforeItAreNotGrantedAgain()
 	{
+		Controller.AddPendingReward(new UpsightReward { productIdentifier = "coin", quantity = 100 });
 		Controller.AddPendingReward(new UpsightReward { productIdentifier = "gem", quantity = 1 });
 		Assert.Throws<IsoEngine.IsoException>(() => Controller.GrantPendingRewards());
-		Assert.Single(Controller.pendingRewards);
+		Controller.GrantPendingRewards();
+		Assert.Equal(1100, GameState.Get().CoinAmount);
+		Assert.Empty(Controller.pendingRewards);
 	}
 
 	[Fact]

@@ -124,6 +124,12 @@ public class UpsightOffersTests : SceneTest
 		Assert.Equal("Visiting or map not loaded", Status);
 
 		HospitalAreasMapController.Map.VisitingMode = false;
+		HospitalAreasMapController map = HospitalAreasMapController.Map;
+		HospitalAreasMapController.Map = null;
+		offer.CheckForOffer();
+		Assert.Equal("Visiting or map not loaded", Status);
+
+		HospitalAreasMapController.Map = map;
 		Upsight.RecordedMilestones.Clear();
 		offer.CheckForOffer();
 		Assert.Equal("No content for campaign", Status);
