@@ -332,15 +332,15 @@ public class UpsightController : MonoBehaviour {
 	
 	public void ReportDailyWeekFinished(List<DailyQuest> questList) {
 		// Only quests with exactly 3 completed tasks count as completed quests.
-		int gameCompleted = questList.Where(dq => dq.GetCompletedTasksCount() == 3).ToList().Count;
+		int questsCompleted = questList.Where(dq => dq.GetCompletedTasksCount() == 3).ToList().Count;
 		int tasksCompleted = 0;
 		for (int i = 0; i < questList.Count; i++) {
 			tasksCompleted += questList[i].GetCompletedTasksCount();
 		}
 		
-		Debug.Log("Reporting to upsight Week Finished: questsCompelted = " + gameCompleted + " tasksCompelted = " + tasksCompleted);
+		Debug.Log("Reporting to upsight Week Finished: questsCompelted = " + questsCompleted + " tasksCompelted = " + tasksCompleted);
 		Dictionary<string, object> customParams = new Dictionary<string, object>();
-		customParams.Add("completed_quests", gameCompleted);
+		customParams.Add("completed_quests", questsCompleted);
 		customParams.Add("completed_tasks", tasksCompleted);
 		
 		Upsight.recordCustomEvent(UpsightStrings.EconomyDailyWeekFinished, customParams);

@@ -6,13 +6,13 @@ public class UpsightToggleLogger : MonoBehaviour {
 	public string popUpName;
 	public string buttonName;
 
-	Toggle btn;
+	Toggle toggle;
 
 	void Awake() {
-		btn = gameObject.GetComponent<Toggle>();
+		toggle = gameObject.GetComponent<Toggle>();
 		// Fires on every value change, so switching the toggle on and switching it off are both
 		// reported as a click.
-		btn.onValueChanged.AddListener((value) => {
+		toggle.onValueChanged.AddListener((value) => {
 			ReportClick();
 		});
 	}

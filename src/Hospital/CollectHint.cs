@@ -131,7 +131,7 @@ namespace Hospital
 				{
 					// The table found first is cached; it is not re-checked once it stops being
 					// ready.
-					hintProbe = GetReadyToCollecProbeTableWithMedicine(medicine);
+					hintProbe = GetReadyToCollectProbeTableWithMedicine(medicine);
 				}
 				return hintProbe;
 			}
@@ -141,7 +141,7 @@ namespace Hospital
 			}
 		}
 
-		private ProbeTable GetReadyToCollecProbeTableWithMedicine(MedicineRef med)
+		private ProbeTable GetReadyToCollectProbeTableWithMedicine(MedicineRef med)
 		{
 			List<ProbeTable> tables = HospitalAreasMapController.Map.allProbeTableOnMap;
 			if (tables != null && tables.Count > 0)

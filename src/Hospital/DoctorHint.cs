@@ -41,14 +41,14 @@ namespace Hospital{
 					isEnable = ((DoctorRoom)rotatable).CanShowHint();
 		            if (isEnable)
 		            {
-		                RotatableObject emRotatable = HospitalAreasMapController.Map.FindRotatableObject(activeObjectTag);
-		                if (emRotatable != null && emRotatable.state == RotatableObject.State.working)
+		                RotatableObject producerRotatable = HospitalAreasMapController.Map.FindRotatableObject(activeObjectTag);
+		                if (producerRotatable != null && producerRotatable.state == RotatableObject.State.working)
 		                {
-		                    if (emRotatable is MedicineProductionMachine)
+		                    if (producerRotatable is MedicineProductionMachine)
 		                    {
 		                        // A production machine also needs a free slot, while any other
 		                        // working producer is enough.
-		                        isEnable = ((MedicineProductionMachine)emRotatable).HasFreeSlotsForProduction();
+		                        isEnable = ((MedicineProductionMachine)producerRotatable).HasFreeSlotsForProduction();
 		                    }
 		                    else
 		                    {

@@ -75,10 +75,10 @@ namespace Hospital
 			return null;
 		}
         
-		public string GetElixirNameForDoctor (string tagg)
+		public string GetElixirNameForDoctor (string doctorTag)
 		{
 			// Maps a doctor tag to its elixir name key; unknown tags yield a placeholder.
-			switch (tagg)
+			switch (doctorTag)
 			{
 			case "BlueDoc":
 				return "MEDICINE/BLUE_ELIXIR";

@@ -19,7 +19,7 @@ namespace Hospital
         /// Set in Awake, so Get returns the most recently awakened instance, or null before any
         /// Awake has run.
         /// </summary>
-        private static HintsController hints;
+        private static HintsController instance;
         public List<Hint> hintList = new List<Hint>();
         /// <summary>
         /// Holds only the DoctorNeedElixirProduction hints, which are also in hintList, so
@@ -41,12 +41,12 @@ namespace Hospital
 
         public static HintsController Get()
         {
-            return hints;
+            return instance;
         }
 
         void Awake()
         {
-            hints = this;
+            instance = this;
             this.isHintScreenVisible = false;
             this.isHintArrowVisible = false;
             this.currentHint = null;
@@ -131,27 +131,27 @@ namespace Hospital
         {
             Type hintType = hint.GetType();
             // Removal below acts on hintList, not on this filtered copy, so the loop index over
-            // bethunter stays valid.
-            List<Hint> bethunter = this.hintList.Where(m => hintType.IsAssignableFrom(m.GetType())).ToList();
+            // sameTypeHints stays valid.
+            List<Hint> sameTypeHints = this.hintList.Where(m => hintType.IsAssignableFrom(m.GetType())).ToList();
             
             int counter = 0;
-            if (bethunter != null && bethunter.Count > 0)
+            if (sameTypeHints != null && sameTypeHints.Count > 0)
             {
-                for (int i = 0; i < bethunter.Count; i++)
+                for (int i = 0; i < sameTypeHints.Count; i++)
                 {
                     // Only CollectHint and the four hint types checked below can be removed here.
                     // A hint of any other type matches nothing and is left in the list.
                     if (hint is CollectHint)
                     {
-                        if ((CollectHint)hint == (CollectHint)bethunter[i])
+                        if ((CollectHint)hint == (CollectHint)sameTypeHints[i])
                         {
-                            if (bethunter[i] == currentHint)
+                            if (sameTypeHints[i] == currentHint)
                             {
                                 this.TryToHideIndicator();
                                 this.currentHint = null;
                                 this.HideButton();
                             }
-                            this.hintList.Remove(bethunter[i]);
+                            this.hintList.Remove(sameTypeHints[i]);
                             counter++;
                             if (counter >= toReset && !resetAll)
                             {
@@ -163,16 +163,16 @@ namespace Hospital
                     {
                         if (hint.hintType == HintType.DoctorNeedElixirProduction)
                         {
-                            if ((DoctorMedicineHint)hint == (DoctorMedicineHint)bethunter[i])
+                            if ((DoctorMedicineHint)hint == (DoctorMedicineHint)sameTypeHints[i])
                             {
-                                if (bethunter[i] == currentHint)
+                                if (sameTypeHints[i] == currentHint)
                                 {
                                     this.TryToHideIndicator();
                                     this.currentHint = null;
                                     this.HideButton();
                                 }
-                                this.hintList.Remove(bethunter[i]);
-                                this.doctorMedicineHints.Remove((DoctorMedicineHint)bethunter[i]);
+                                this.hintList.Remove(sameTypeHints[i]);
+                                this.doctorMedicineHints.Remove((DoctorMedicineHint)sameTypeHints[i]);
                                 counter++;
                                 if (counter >= toReset && !resetAll)
                                 {
@@ -184,15 +184,15 @@ namespace Hospital
                         {
                             if (hint.hintType == HintType.BuildingRotatableObject)
                             {
-                                if ((BuildingHint)hint == (BuildingHint)bethunter[i])
+                                if ((BuildingHint)hint == (BuildingHint)sameTypeHints[i])
                                 {
-                                    if (bethunter[i] == currentHint)
+                                    if (sameTypeHints[i] == currentHint)
                                     {
                                         this.TryToHideIndicator();
                                         this.currentHint = null;
                                         this.HideButton();
                                     }
-                                    this.hintList.Remove(bethunter[i]);
+                                    this.hintList.Remove(sameTypeHints[i]);
                                     counter++;
                                     if (counter >= toReset && !resetAll)
                                     {
@@ -204,15 +204,15 @@ namespace Hospital
                             {
                                 if (hint.hintType == HintType.MedicineNeededToHeal)
                                 {
-                                    if ((PatientMedicineHint)hint == (PatientMedicineHint)bethunter[i])
+                                    if ((PatientMedicineHint)hint == (PatientMedicineHint)sameTypeHints[i])
                                     {
-                                        if (bethunter[i] == currentHint)
+                                        if (sameTypeHints[i] == currentHint)
                                         {
                                             this.TryToHideIndicator();
                                             this.currentHint = null;
                                             this.HideButton();
                                         }
-                                        this.hintList.Remove(bethunter[i]);
+                                        this.hintList.Remove(sameTypeHints[i]);
                                         counter++;
                                         if (counter >= toReset && !resetAll)
                                         {
@@ -224,15 +224,15 @@ namespace Hospital
                                 {
                                     if (hint.hintType == HintType.PatientWaitingForHeal)
                                     {
-                                        if ((PatientStatusHint)hint == (PatientStatusHint)bethunter[i])
+                                        if ((PatientStatusHint)hint == (PatientStatusHint)sameTypeHints[i])
                                         {
-                                            if (bethunter[i] == currentHint)
+                                            if (sameTypeHints[i] == currentHint)
                                             {
                                                 this.TryToHideIndicator();
                                                 this.currentHint = null;
                                                 this.HideButton();
                                             }
-                                            this.hintList.Remove(bethunter[i]);
+                                            this.hintList.Remove(sameTypeHints[i]);
                                             counter++;
                                             if (counter >= toReset && !resetAll)
                                             {
@@ -247,7 +247,7 @@ namespace Hospital
                 }
             }
 
-            bethunter = null;
+            sameTypeHints = null;
         }
 
         /// <summary>
@@ -473,11 +473,11 @@ namespace Hospital
                 {
                     if (this.hintList.ElementAt(i) is PatientStatusHint)
                     {
-                        PatientStatusHint pateintStatusHint = this.hintList.ElementAt(i) as PatientStatusHint;
+                        PatientStatusHint patientStatusHint = this.hintList.ElementAt(i) as PatientStatusHint;
                         bool absolutelyWrong;
-                        if (pateintStatusHint.patient != null)
+                        if (patientStatusHint.patient != null)
                         {
-                            bool result = pateintStatusHint.patient.CheckCurePosible(out absolutelyWrong);
+                            bool result = patientStatusHint.patient.CheckCurePosible(out absolutelyWrong);
                             if (!result && !absolutelyWrong)
                             {
                                 if (this.hintList.ElementAt(i) == currentHint)
@@ -522,11 +522,11 @@ namespace Hospital
         {
             if (this.hintList.Count <= 1) return;
 
-            Hint showed = this.hintList[0];
+            Hint firstHint = this.hintList[0];
 
-            if (showed.showed)
+            if (firstHint.showed)
             {
-                this.hintList.Remove(showed);
+                this.hintList.Remove(firstHint);
             }
 
             List<Hint> sortedList = this.hintList.OrderBy(x => x.priority).ToList();
@@ -536,9 +536,9 @@ namespace Hospital
                 this.hintList.Add(sortedList[i]);
             }
 
-            if (showed.showed)
+            if (firstHint.showed)
             {
-                this.hintList.Add(showed);
+                this.hintList.Add(firstHint);
             }
 
             sortedList.Clear();
