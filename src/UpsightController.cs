@@ -178,8 +178,7 @@ public class UpsightController : MonoBehaviour {
 		customParams.Add("level", GameState.Get().actualLevel);
 		customParams.Add("sku", product.definition.id);
 		
-		int IAPPurchasesCount = GameState.Get().IAPPurchasesCount;
-		if (IAPPurchasesCount == 1) Upsight.recordCustomEvent(UpsightStrings.EconomyIAPFirstPurchase, customParams);
+		if (GameState.Get().IAPPurchasesCount == 1) Upsight.recordCustomEvent(UpsightStrings.EconomyIAPFirstPurchase, customParams);
 		
 		Upsight.recordCustomEvent(UpsightStrings.EconomyIAP, customParams);
 	}
@@ -628,7 +627,7 @@ public class UpsightController : MonoBehaviour {
 			// The resource is added to the game state at once. The visible counter is only updated
 			// when the particle animation finishes, in the completion callback.
 			GameState.Get().AddResource(ResourceType.Coin, reward.quantity, UpsightEconomySource.UpsightBillboardReward, false);
-			ReferenceHolder.Get().giftSystem.CreateGiftParticleUI(SimpleUI.GiftType.Coin, Vector3.zero, (int)reward.quantity, 0.25f + index, 1.75f, Vector3.one, Vector3.one, null, null, delegate() {
+			ReferenceHolder.Get().giftSystem.CreateGiftParticleUI(SimpleUI.GiftType.Coin, Vector3.zero, reward.quantity, 0.25f + index, 1.75f, Vector3.one, Vector3.one, null, null, delegate() {
 				GameState.Get().UpdateCounter(ResourceType.Coin, reward.quantity);
 			});
 		}
@@ -637,7 +636,7 @@ public class UpsightController : MonoBehaviour {
 			Debug.Log("Reward diamonds");
 			
 			GameState.Get().AddResource(ResourceType.Diamonds, reward.quantity, UpsightEconomySource.UpsightBillboardReward, false);
-			ReferenceHolder.Get().giftSystem.CreateGiftParticleUI(SimpleUI.GiftType.Diamond, Vector3.zero, (int)reward.quantity, 0.25f + index, 1.75f, Vector3.one, Vector3.one, null, null, delegate() {
+			ReferenceHolder.Get().giftSystem.CreateGiftParticleUI(SimpleUI.GiftType.Diamond, Vector3.zero, reward.quantity, 0.25f + index, 1.75f, Vector3.one, Vector3.one, null, null, delegate() {
 				GameState.Get().UpdateCounter(ResourceType.Diamonds, reward.quantity);
 			});
 		}

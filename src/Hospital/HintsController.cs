@@ -663,7 +663,7 @@ namespace Hospital
                             // move, but the method still returns true.
                             if (objForHint.state != RotatableObject.State.building)
                             {
-                                TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                                TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                                 ReferenceHolder.Get().engine.MainCamera.SmoothMoveToPoint(objForHint.transform.position + new Vector3(2, 0, 2), 1f, true, true, hitPadding);
                             }
                             break;
@@ -681,16 +681,16 @@ namespace Hospital
                         case HintType.DoctorNeedElixirProduction:
                             if (objForHint.state != RotatableObject.State.building)
                             {
-                                TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                                TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                                 ReferenceHolder.Get().engine.MainCamera.SmoothMoveToPoint(objForHint.transform.position + new Vector3(2, 0, 2), 1f, true, true, hitPadding);
                             }
                             break;
                         case HintType.CoinWaitingForGet:
-                            TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                            TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                             ReferenceHolder.Get().engine.MainCamera.SmoothMoveToPoint(objForHint.transform.position + new Vector3(2, 0, 2), 1f, true, true, hitPadding);
                             break;
                         case HintType.DoctorQueue:
-                            TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                            TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                             ReferenceHolder.Get().engine.MainCamera.SmoothMoveToPoint(objForHint.transform.position + new Vector3(2, 0, 2), 1f, true, true, hitPadding);
                             break;
                         // For a placed building only the arrow flag is set. The drawer blink
@@ -699,7 +699,7 @@ namespace Hospital
                             isHintArrowVisible = true;
                             break;
                         default:
-                            TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                            TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                             ReferenceHolder.Get().engine.MainCamera.SmoothMoveToPoint(objForHint.transform.position, 1f, true, true, hitPadding);
                             break;
                     }
@@ -720,8 +720,7 @@ namespace Hospital
                             if (drawerRotationItem.drawerItem.GetInfo.infos.Tag == hint.activeObjectTag)
                             {
                                 drawer.CenterToItem(drawerRotationItem.drawerItem.GetComponent<RectTransform>(), false);
-                                Image i = drawerRotationItem.drawerItem.image;
-                                TutorialUIController.Instance.BlinkImage(i, 1.3f, true);
+                                TutorialUIController.Instance.BlinkImage(drawerRotationItem.drawerItem.image, 1.3f, true);
                                 break;
                             }
                         }
@@ -768,7 +767,7 @@ namespace Hospital
                         switch (hint.hintType)
                         {
                             case HintType.MedicineNeededToHeal:
-                                TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                                TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                                 break;
                             case HintType.PatientWaitingForHeal:
                                 if ((hint as PatientStatusHint).patient != null)
@@ -778,13 +777,13 @@ namespace Hospital
 
                                 break;
                             case HintType.ProbeTableWaitingForCollect:
-                                TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                                TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                                 break;
                             case HintType.DoctorNeedElixirProduction:
-                                TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                                TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                                 break;
                             default:
-                                TutorialUIController.Instance.ShowHintIndictator((objForHint), false);
+                                TutorialUIController.Instance.ShowHintIndictator(objForHint, false);
                                 break;
                         }
 

@@ -171,7 +171,7 @@ namespace Hospital
             // Parented after setup, then scale reset to 1 so the card is not distorted by the
             // content's scale.
             t.SetParent(content);
-            t.localScale = new Vector3(1, 1, 1);
+            t.localScale = Vector3.one;
         }
 
         public void ReturnToPharmacy()
